@@ -1,0 +1,30 @@
+using UnityEngine;
+using cn.bmob.api;
+using cn.bmob.io;
+using cn.bmob.response;
+using cn.bmob.tools;
+using cn.bmob.exception;
+using System;
+
+public class ServerManager : MonoBehaviour
+{
+    public static BmobUnity bmobUnity;
+    public static bool canNotConnect = false;
+
+    void Awake()
+    {
+        // Persists across scene loads. Each new instance replaces the static bmobUnity.
+        DontDestroyOnLoad(gameObject);
+        bmobUnity = GetComponent<BmobUnity>();
+        Login();
+    }
+    private float time;
+    void Login()
+    {
+        // Local clock time.
+        PlayerData.loginTime = DateTime.Now;
+    }
+    void Update()
+    {
+    }
+}
