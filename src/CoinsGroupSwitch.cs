@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using GameCenterSingleton;
 using UnityEngine.UI;
 
 /// <summary>

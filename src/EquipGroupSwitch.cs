@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Holoville.HOTween;
-using GameCenterSingleton;
 
 /// <summary>
 /// Marks equipment slots for the selected item and animates slot unlocking when the player changes.

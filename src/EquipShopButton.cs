@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameCenterSingleton;
 using Holoville.HOTween;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Display texts for a pet in its slot: name, current effect and next-level effect.

@@ -1,9 +1,5 @@
 using UnityEngine;
 using cn.bmob.api;
-using cn.bmob.io;
-using cn.bmob.response;
-using cn.bmob.tools;
-using cn.bmob.exception;
 using System;
 
 public class ServerManager : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FENRORALib;
-using VoxelBusters.NativePlugins;
 using Holoville.HOTween;
 /// <summary>
 /// Button handlers for menus; most are gated on tutorial progress via Manager.TargetLevel.

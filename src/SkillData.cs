@@ -1,5 +1,4 @@
 using UnityEngine;
-using FENRORALib;
 
 /// <summary>
 /// Snapshot of one character skill read from config at construction; LevelUp updates only level,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FENRORALib;
 using UnityEngine.UI;
 using Holoville.HOTween;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 /// <summary>
 /// Upgrade screen: the chosen item is fed by the equipment in the four upgrade slots, paid for in

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,0 +1,8 @@
+public enum DiamondCost
+{
+    UNKNOWN,
+    BuyPet,
+    ResetSP,
+    UpgradePet,
+    UpgradeSkill
+}

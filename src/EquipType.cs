@@ -1,0 +1,9 @@
+public enum EquipType
+{
+    Body,
+    OffHand,
+    Ring,
+    Shield,
+    Skin,
+    Strengthen
+}

@@ -1,0 +1,8 @@
+public enum GiftStatus
+{
+    UNCLAIM,
+    CantReceive,
+    CanReceive,
+    HasReveice,
+    SpecialButton
+}

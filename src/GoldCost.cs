@@ -1,0 +1,8 @@
+public enum GoldCost
+{
+    UNKNOWN,
+    UnlockCharacter,
+    UpgradeEquip,
+    UpgradePet,
+    UpgradeSkill
+}

@@ -1,0 +1,5 @@
+public enum HelpType
+{
+    Infinity,
+    Xunbao
+}

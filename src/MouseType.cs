@@ -1,0 +1,5 @@
+public enum MouseType
+{
+    mouseDown,
+    mouseUp
+}

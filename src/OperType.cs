@@ -1,0 +1,5 @@
+public enum OperType
+{
+    OperType_CaseAndPackage,
+    upgrade
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Its int value indexes PetSlot.colors.
+/// </summary>
+public enum PetColorType
+{
+    White,
+    Green,
+    Blue,
+    Purple
+}

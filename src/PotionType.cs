@@ -1,0 +1,6 @@
+public enum PotionType
+{
+    HpPotion,
+    ResurgencePotion,
+    SpPotion
+}

@@ -1,0 +1,5 @@
+public enum SmallTipType
+{
+    NotEnoughDiamonds,
+    NotEnoughPetSlot
+}

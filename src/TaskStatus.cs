@@ -1,0 +1,6 @@
+public enum TaskStatus
+{
+    CanReceive = 1,
+    CantReceive = 2,
+    HasReceive = 3
+}

@@ -1,0 +1,7 @@
+public enum UIButtonEnum
+{
+    Pet,
+    Infinity,
+    Tanxian,
+    Xunbao
+}
