@@ -9,12 +9,8 @@ public class StartTests
     [Fact]
     public void LogoFadesInAndOutThenAsksForTheStartScene()
     {
-        Host.Reset();
-        GameObject logo = new GameObject("Logo");
-        logo.SetActive(false);
-        LogoSence sence = logo.AddComponent<LogoSence>();
-        sence.logo = logo.AddComponent<Image>();
-        logo.SetActive(true);
+        Scene.Reset();
+        LogoSence sence = Scene.Add<LogoSence>("Logo", s => s.logo = s.gameObject.AddComponent<Image>());
 
         Assert.Equal(0f, sence.logo.color.a);
         Host.RunSeconds(1f);
