@@ -5,7 +5,8 @@ using cn.bmob.api;
 
 /// <summary>
 /// The host's part of the start: starts the server stand-in on this machine, builds the first
-/// scene's objects, runs frames and prints each scene that the game asks for.
+/// scene's objects, runs frames, prints each scene that the game asks for and builds the objects
+/// of the "Start" (Login) and "Loading" (LoaidngTipSwitch) scenes when they load.
 /// </summary>
 public static class Program
 {
@@ -32,13 +33,32 @@ public static class Program
         logo.SetActive(true);
 
         string scene = Application.loadedLevelName;
-        for (int frame = 0; frame < 60 * 5; frame++)
+        for (int frame = 0; frame < 60 * 8; frame++)
         {
             Host.RunFrames(1);
+            System.Threading.Thread.Sleep(1000 / 60);
             if (Application.loadedLevelName != scene)
             {
                 scene = Application.loadedLevelName;
                 Console.WriteLine("t=" + Time.time.ToString("0.00") + "s: the game loads scene \"" + scene + "\"");
+                if (scene == "Start")
+                {
+                    new GameObject("Login").AddComponent<Login>();
+                }
+                else if (scene == "Loading")
+                {
+                    GameObject loading = new GameObject("Loading");
+                    loading.SetActive(false);
+                    LoaidngTipSwitch tips = loading.AddComponent<LoaidngTipSwitch>();
+                    tips.tips = new System.Collections.Generic.List<GameObject>();
+                    tips.loading = loading.AddComponent<Text>();
+                    loading.SetActive(true);
+                }
+                else if (scene == "Home")
+                {
+                    Console.WriteLine("logged in as " + PlayerData.getPlayerName() + " (uid " + PlayerData.getPlayerUid() + ")");
+                    break;
+                }
             }
         }
         server.Stop();

@@ -48,14 +48,15 @@ public class ChestRewardButton : MonoBehaviour {
 					glow.gameObject.SetActive(false);
 				}
 			}else {
+				// Restores what the locked branch dimmed, e.g. after a difficulty switch.
+				chest.color = Color.white;
+				line.color = Color.white;
+				GetComponent<Button>().enabled = true;
 				if (glow) {
 					glow.gameObject.SetActive(true);
 					HOTween.Kill(glow);
 					glow.transform.localScale = Vector3.one;
 					HOTween.To(glow,1,new TweenParms().Prop("localScale",Vector3.one * 1.3f).Loops(-1,LoopType.Yoyo));
-					// The button is enabled only when a glow exists; a chest without glow keeps
-					// whatever enabled state it had.
-					GetComponent<Button>().enabled = true;
 				}
 			}
 		}else {

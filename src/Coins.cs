@@ -106,6 +106,7 @@ public class Coins : MonoBehaviour {
 		// This lookup runs on every move. The pickup keeps its own z so its depth does not change.
 		Vector3 pos = GameObject.Find ("CoinPosition").transform.position;
 		Vector3 targetPos = new Vector3 (pos.x, pos.y, transform.position.z);
-		Holoville.HOTween.HOTween.To (transform, 0.35f, new Holoville.HOTween.TweenParms ().Prop ("position", targetPos ).Ease (Holoville.HOTween.EaseType.EaseInSine ));
+		// Credited and pooled on arrival, which also ends the relaunches from Update.
+		Holoville.HOTween.HOTween.To (transform, 0.35f, new Holoville.HOTween.TweenParms ().Prop ("position", targetPos ).Ease (Holoville.HOTween.EaseType.EaseInSine ).OnStepComplete(AddCoins));
 	}
 }

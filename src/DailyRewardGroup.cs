@@ -92,6 +92,8 @@ public class DailyRewardGroup : MonoBehaviour
 		DateTime lastTime = GetLastDate ();
 		if (currentTime.DayOfYear != lastTime.DayOfYear) {
 			rewardButton.SetActive (true);
+			// A new day clears the claimed flag, so Notification schedules the reminder again.
+			DailyRewardManager.ClearDailyReward ();
 		} else {
 			rewardButton.SetActive (false);
 		}

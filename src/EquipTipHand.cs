@@ -52,6 +52,7 @@ public class EquipTipHand : MonoBehaviour {
 		}
 	}
 	void OnEnable () {
+		MenuManager._tapEquip += Handle_tapEquip;
 	}
 
 	void Handle_tapEquip (bool isDown)
@@ -63,6 +64,7 @@ public class EquipTipHand : MonoBehaviour {
 		}
 	}
 	void OnDisable () {
+		MenuManager._tapEquip -= Handle_tapEquip;
 	}
 
 	void TipHand(){

@@ -26,7 +26,8 @@ public class FaerieDragonPet : Pets
             HitProptery myHit = new HitProptery(HitType.attack);
             // The float range includes both ends and the int cast truncates. For example, 10 to 20
             // yields 10 to 20.
-            myHit.danmage = (int)UnityEngine.Random.Range(GetDanmage(PetsManager.GetPetSlot(), PetsManager.GetStarMult()).x, GetDanmage(PetsManager.GetPetSlot(), PetsManager.GetStarMult()).y);
+            // 0 reads the saved battle star.
+            myHit.danmage = (int)UnityEngine.Random.Range(GetDanmage(PetsManager.GetPetSlot(), 0).x, GetDanmage(PetsManager.GetPetSlot(), 0).y);
             myHit.type = HitType.heal;
             myHit.isCrit = IsCrit();
             if (myHit.isCrit)

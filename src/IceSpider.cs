@@ -25,9 +25,8 @@ public class IceSpider : Pets {
         {
 
             HitProptery property = new HitProptery(HitType.attack);
-            // Uses the star multiplier from the slot in battle as the star, so the star scaling
-            // gets applied twice.
-            property.danmage = (int)Random.Range(GetDanmage(PetsManager.GetPetSlot(), PetsManager.GetStarMult()).x, GetDanmage(PetsManager.GetPetSlot(), PetsManager.GetStarMult()).y);
+            // 0 reads the saved battle star, as the info text does.
+            property.danmage = (int)Random.Range(GetDanmage(PetsManager.GetPetSlot(), 0).x, GetDanmage(PetsManager.GetPetSlot(), 0).y);
             property.effectType = effectType;
             property.isCrit = IsCrit();
             if (property.isCrit)

@@ -290,9 +290,11 @@ public class InvertroyManager : MonoBehaviour
 								} else if (BackpackManager.isInBackpack (selectIndex) && targetIndex == 999) {
 										// 务必放到目标装备槽内
 										InventroySlot invertroySlot = selectSlot.gameObject.GetComponentInParent<InventroySlot> ();
-										int upSlotIndex = DataRead.getInstance ().getUpEquipDataManager ().getSoltIndex (selectIndex);
-										DataRead.getInstance ().getUpEquipDataManager ().setNeedUpEquipId (invertroySlot.back.key, upSlotIndex);
+										// Taken out of the backpack, with its cell as the origin.
+										DataRead.getInstance ().getBackpackManager ().takeOut (invertroySlot.back.key, 1);
+										DataRead.getInstance ().getUpEquipDataManager ().setNeedUpEquipId (invertroySlot.back.key, selectIndex);
 										UnityEngine.Object.FindObjectOfType<UpEquip> ().upSolt ();
+										creator.allSlotsRefrash ();
 								}
 						}
 				}

@@ -67,7 +67,6 @@ public class NextFloorGate : MonoBehaviour {
 	//是否继续创世界
 	public void ShowInfinityGroup () {
 		infinityBtnGroup.SetActive(true);
-		PlayerData.setCurInfinityBattleStep(PlayerData.getCurInfinityBattleStep() + 1);
 	}
 
 	public void InfinityNext () {
@@ -76,24 +75,21 @@ public class NextFloorGate : MonoBehaviour {
 	}
 
 	public void NextFloorButton () {
-		if (Manager.levelInfo.levelType == LevelInfos.LevelType.Infinity) {
-			// Runs before the isClick check, so every call adds a step, even one that plays no
-			// animation.
-			PlayerData.setCurInfinityBattleStep(PlayerData.getCurInfinityBattleStep() + 1);
-		}
-
 		if (!isClick) {
+			// One step per floor, counted only by the call that plays the gates.
+			if (Manager.levelInfo.levelType == LevelInfos.LevelType.Infinity) {
+				PlayerData.setCurInfinityBattleStep(PlayerData.getCurInfinityBattleStep() + 1);
+			}
 			float time = 0.3f;
 			float delay = 1.5f;
 			HOTween.To(nextFloorButton,time,new TweenParms().Prop("position",buttonStartPos).Ease(EaseType.EaseInQuad));
-			HOTween.To(gate_L,time,new TweenParms().Prop("localPosition",Vector3.zero).Ease(EaseType.EaseOutQuad));
+			// The floor changes once the gates have closed, while the screen is covered.
+			HOTween.To(gate_L,time,new TweenParms().Prop("localPosition",Vector3.zero).Ease(EaseType.EaseOutQuad).OnStepComplete(MoveToNextFloor));
 			HOTween.To(gate_R,time,new TweenParms().Prop("localPosition",Vector3.zero).Ease(EaseType.EaseOutQuad));
 			// Enemies are removed once the gates have covered the screen.
 			HOTween.To(floorNumGround,time,new TweenParms().Prop("localPosition",Vector3.zero).Ease(EaseType.EaseOutQuad).OnStepComplete(DestroyDeadEnemy));//楼层地板期待动画
 
-			// The floor change is hooked to the left gate alone; it fires 1.5 s after closing,
-			// while the screen is still covered.
-			HOTween.To(gate_L,time,new TweenParms().Prop("position",gate_L_Pos).Ease(EaseType.EaseInQuad).OnStepComplete(MoveToNextFloor).Delay(delay));//zuo大们动画
+			HOTween.To(gate_L,time,new TweenParms().Prop("position",gate_L_Pos).Ease(EaseType.EaseInQuad).Delay(delay));//zuo大们动画
 			HOTween.To(gate_R,time,new TweenParms().Prop("position",gate_R_Pos).Ease(EaseType.EaseInQuad).Delay(delay));//you大们动画
 			HOTween.To(floorNumGround,time,new TweenParms().Prop("position",floorNumGroundStartPos).Ease(EaseType.EaseInQuad).Delay(delay));//楼层地板期待动画
 			// Blocks repeated clicks until the next show-button event clears the flag.

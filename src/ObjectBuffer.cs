@@ -135,7 +135,7 @@ public class ObjectBuffer : MonoBehaviour
 
         obj.name = key;
 
-        obj.SetActive(true);
+        obj.SetActive(isChangeToActive);
         return obj;
     }
 

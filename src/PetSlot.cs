@@ -154,6 +154,8 @@ public class PetSlot : MonoBehaviour
             {
                 transform.FindChild("UpgradeGroup").gameObject.SetActive(true);
                 text_maxLevel.gameObject.SetActive(false);
+                // Shown again: the max-level branch hides it.
+                text_nextLevel.gameObject.SetActive(true);
             }
 
            

@@ -27,6 +27,7 @@ public class PetsGroup : MonoBehaviour {
         PetsManager._showEgg += Handle_showEgg;
         PetsManager._openPetGroup+=Handle_openPetGroup;
         MenuManager._store += Handle_store;
+        SmallTipsManager._showNotEnough += Handle_showNotEnough;
 
         // The first egg is free and after that the paid button shows.
         if (PetsManager.GetFreePet())

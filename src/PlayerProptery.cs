@@ -80,6 +80,29 @@ public class PlayerProptery
         magic = baseMag + addMag + extraProperty.mag;
         stamina = baseSta + addSta + extraProperty.sta;
 
+        // Skill03 is a passive bonus of its value % on one stat (SkillInfoData.description), so
+        // PlayerSkillSwitch recomputes the hero after upgrading it.
+        SkillData passive = new SkillData(character, SkillType.Skill03);
+        if (!passive.isLock)
+        {
+            float mult = 1 + passive.skill;
+            switch (character)
+            {
+                case Characters.Warrior:
+                    stamina = (int)System.Math.Round(stamina * mult);
+                    break;
+                case Characters.Archer:
+                    agility = (int)System.Math.Round(agility * mult);
+                    break;
+                case Characters.Mage:
+                    magic = (int)System.Math.Round(magic * mult);
+                    break;
+                case Characters.Assassin:
+                    strength = (int)System.Math.Round(strength * mult);
+                    break;
+            }
+        }
+
         hpMax = 10 * stamina + extraProperty.hp;
         hp = hpMax;
         danmage = new Vector2(strength, strength * 1.5f) + extraProperty.danmage;

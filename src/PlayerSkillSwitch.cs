@@ -41,7 +41,7 @@ public class PlayerSkillSwitch : MonoBehaviour {
         // Later changes arrive through _playerSwitch.
         characters = scrollView.getCurPlayer().character;//获得当前切换到的角色
         //刷新数据
-        RefreshData();
+        RefreshData(scrollView.getCurPlayer().player.IsUnlock());
         //注册事件
         MenuManager._playerSwitch += Handle_playerSwitch;
         MenuManager._skillUpgradeFinished += Handle_skillUpgradeFinished;
@@ -49,7 +49,7 @@ public class PlayerSkillSwitch : MonoBehaviour {
 
     void Handle_skillUpgradeFinished()
     {
-        RefreshData();
+        RefreshData(scrollView.getCurPlayer().player.IsUnlock());
     }
 
     void Handle_playerSwitch(Players player, CharacterLocalization localization)
@@ -153,7 +153,7 @@ public class PlayerSkillSwitch : MonoBehaviour {
             //刷新数据
             RefreshData();
             //扣除金币
-            PlayerData.SaveDiamonds(0,skillData.cost, DiamondCost.UpgradeSkill, _characters.ToString() + "-" + _skillType.ToString());
+            PlayerData.SaveCoins(0, skillData.cost, GoldCost.UpgradeSkill, _characters.ToString() + "-" + _skillType.ToString());
             //播放音效
             AudioManager.OnAudioPlay("CharacterButton",1,3,false,0);
             //开启引导

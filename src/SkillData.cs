@@ -41,7 +41,8 @@ public class SkillData {
         if (_skillTpye != SkillType.Skill01)
         {
             int nowCharacterLevel = PlayerProptery.GetInt(_characters, PlayerKeyType.lv)+1;
-            isLock = nowCharacterLevel < unlockLevel;
+            // A paid unlock (UnLock's key = 1) lifts the level requirement.
+            isLock = nowCharacterLevel < unlockLevel && TactilePlayerData.GetInt(spriteName + "lock") != 1;
         }
         else {
             isLock = false;

@@ -27,8 +27,7 @@ public class SkillStoneTip : MonoBehaviour
         else
         {
             gameObject.SetActive(false);
-            // On earlier tutorial levels shop, pet, sign and gift are touched here.
-            // SetTargetActive always activates, whatever value is passed.
+            // On earlier tutorial levels shop, pet, sign and gift are hidden here.
             if (Manager.TargetLevel <= 3 && !SlashTools.cancelTutorial)
             {
                 TipTargetManager targetManager = TipTargetManager.getTipTargetManager("UICamera");

@@ -39,7 +39,7 @@ public class SpSlider : MonoBehaviour {
                     glowEffect.SetActive(true);
                     // Kills any running tween first so the shrink from 3.5x to 1x restarts
                     // cleanly.
-                    HOTween.Kill(glowEffect);
+                    HOTween.Kill(glowEffect.transform);
                     glowEffect.transform.localScale = Vector3.one * 3.5f;
                     HOTween.To(glowEffect.transform, 0.35f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseInSine));
                     AudioManager.OnAudioPlay("StarShine", 0.75f, 1.5f);

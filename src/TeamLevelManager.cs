@@ -41,13 +41,11 @@ public class TeamLevelManager : MonoBehaviour {
 		}
 
 		teamLevel = level;
-		// The raw maximum is saved before the clamp, so getTeamLevel can return 0 while teamLevel
-		// shows 1.
-		TactilePlayerData.SetInt ("TeamLevel", teamLevel);
         if (teamLevel <= 1)
         {
             teamLevel = 1;
         }
+		TactilePlayerData.SetInt ("TeamLevel", teamLevel);
 		GameObject teamLevelObj = GameObject.Find("TeamLevelText");
 		if (teamLevelObj)
 		{

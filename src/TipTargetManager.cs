@@ -182,7 +182,7 @@ public class TipTargetManager : MonoBehaviour
         GameObject target = getGameObjByTag(tagName);
         if (target != null)
         {
-            target.SetActive(true);
+            target.SetActive(value);
         }
     }
 

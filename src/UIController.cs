@@ -85,13 +85,19 @@ public class UIController : MonoBehaviour
         playerInfoCamera.SetActive(false);
     }
 
+    /// <summary>
+    /// The upgrade screen switches the drag rules of InvertroyManager to the upgrade slots, and
+    /// closing it back to the worn slots.
+    /// </summary>
     public void showUpEquipCamera()
     {
+        InvertroyManager.operType = OperType.upgrade;
         upEquipCamera.SetActive(true);
     }
 
     public void closeUpEquipCamera()
     {
+        InvertroyManager.operType = OperType.OperType_CaseAndPackage;
         upEquipCamera.SetActive(false);
     }
 

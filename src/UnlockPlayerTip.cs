@@ -166,8 +166,7 @@ public class UnlockPlayerTip : MonoBehaviour {
         TipTargetManager targetManager = TipTargetManager.getTipTargetManager("PlayerInfoCamera");
         targetManager.SetTargetActive("backButton", false);
         hand1.SetActive(true);
-        // Hides neither arrow because SetTargetActive always activates; "leftButon" is looked up
-        // as spelled.
+        // Hides both arrows; "leftButon" is looked up as spelled.
         targetManager.SetTargetActive("leftButon", false);
         targetManager.SetTargetActive("rightButton", false);
         targetManager.objToTargetPostion(hand1, "unlockButton");

@@ -257,8 +257,10 @@ public class UpEquip : MonoBehaviour {
     /// Clears every flying icon, plays the effect and starts the count-up animation.
     /// </summary>
     private void moveOver() {
+        // The tweens target each icon's transform.
+        if (moveObjs.Count == 0) return;
         for (int j = 0; j < moveObjs.Count; j++) {
-            Holoville.HOTween.HOTween.Kill(moveObjs[j]);
+            Holoville.HOTween.HOTween.Kill(moveObjs[j].transform);
             Destroy(moveObjs[j]);
         }
 

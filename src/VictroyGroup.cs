@@ -98,10 +98,9 @@ public class VictroyGroup : MonoBehaviour {
 	}
 
 	void Handle_victroy (victroyType type) {
-		// Reset on every victory event type, since the sequence below raises further victory
-		// events through the same handler.
-		curOpenBox = 0;
-		if (type == victroyType.exp) {
+		// The battle raises start once; the exp event the sequence raises itself must not restart it.
+		if (type == victroyType.start) {
+			curOpenBox = 0;
 			StartCoroutine(Victroy());
 		}
 	}

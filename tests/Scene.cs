@@ -27,4 +27,37 @@ public static class Scene
         go.SetActive(true);
         return component;
     }
+
+    /// <summary>
+    /// A hero prefab as the pool's inspector holds it: inactive (no lifecycle until instantiated),
+    /// tag "Player", named by its class, with Players (base stats), CharacterLocalization and a
+    /// SkeletonAnimation.
+    /// </summary>
+    public static GameObject Hero(Characters character, int str = 6, int agi = 4, int mag = 2, int sta = 5)
+    {
+        GameObject go = new GameObject(character.ToString());
+        go.SetActive(false);
+        go.tag = "Player";
+        Players players = go.AddComponent<Players>();
+        players.character = character;
+        players.baseStr = str;
+        players.baseAgi = agi;
+        players.baseMag = mag;
+        players.baseSta = sta;
+        go.AddComponent<CharacterLocalization>().playerName = character.ToString();
+        go.AddComponent<Spine.Unity.SkeletonAnimation>();
+        return go;
+    }
+
+    /// <summary>
+    /// The ObjectBuffer pooling the four hero prefabs, its Start run, so InstantiateObject("Warrior") works.
+    /// </summary>
+    public static ObjectBuffer HeroPool()
+    {
+        Characters[] heroes = { Characters.Warrior, Characters.Archer, Characters.Mage, Characters.Assassin };
+        ObjectBuffer pool = Add<ObjectBuffer>("ObjectBuffer", b => b.objects = Array.ConvertAll(heroes,
+            c => new Buffer { prefab = Hero(c), bufferSize = 1 }));
+        Host.RunFrames(1);
+        return pool;
+    }
 }

@@ -10,7 +10,7 @@ public class DifficultySelector : MonoBehaviour {
 	public bool enableTest;
     public GameObject group;
     public Image backGround;
-    Image difficultyIcon;
+    public Image difficultyIcon;
     public Text teamLevelText;
 
     public Button hardButton1;
