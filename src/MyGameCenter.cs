@@ -1,17 +1,19 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in of the Game Center sign-in service: the leaderboard is not shown, and a reported score
-/// is only kept in lastReportedScore.
+/// Game Center through the engine's Social API: the fighting capacity leaderboard.
 /// </summary>
 public static class MyGameCenter
 {
-    public static long lastReportedScore;
+    public const string FightingCapacityBoard = "FightingCapacity";
 
     public static void ShowLeaderboard()
     {
+        Social.ShowLeaderboardUI();
     }
 
     public static void ReportFightingCapacity(long score)
     {
-        lastReportedScore = score;
+        Social.ReportScore(score, FightingCapacityBoard, success => { });
     }
 }

@@ -301,7 +301,7 @@ public class HeroTests
         Assert.Equal("5", teamLevelText.text);
         Assert.Equal(5, PlayerData.getLastReportRankLevel());
         Assert.Equal(72, CombatPowerManager.GetCombatPower());
-        Assert.Equal(72, MyGameCenter.lastReportedScore);
+        Assert.Equal(72, Social.reportedScores[MyGameCenter.FightingCapacityBoard]);
         Assert.Equal("72", combat.combatPowerText.text);
         Assert.Equal("5", combat.levelText.text);
         server.Stop();

@@ -17,7 +17,7 @@ namespace Stubs
     public sealed class GameServer
     {
         const string BasePath = "/Tinywow";
-        const int MaxBodyBytes = 4 << 20, MaxUsers = 10000, RankRows = 50;
+        const int RankRows = 50;
 
         sealed class User { public string uid, name, metadata = "{}"; public bool ranked; public int level, power; public long reportSeq; }
 
@@ -98,17 +98,9 @@ namespace Stubs
         static JsonData ReadBody(HttpListenerRequest req, out string bad)
         {
             bad = null;
-            var buffer = new MemoryStream();
-            var chunk = new byte[8192];
-            int n;
-            while ((n = req.InputStream.Read(chunk, 0, chunk.Length)) > 0)
-            {
-                if (buffer.Length + n > MaxBodyBytes) { bad = "body too large"; return null; }
-                buffer.Write(chunk, 0, n);
-            }
             try
             {
-                JsonData data = JsonMapper.ToObject(Encoding.UTF8.GetString(buffer.ToArray()));
+                JsonData data = JsonMapper.ToObject(new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd());
                 if (data != null && data.IsObject) return data;
             }
             catch (Exception) { }
@@ -123,7 +115,6 @@ namespace Stubs
             {
                 if (!users.TryGetValue(uid ?? "", out User u))
                 {
-                    if (users.Count >= MaxUsers) { answer = Error("too many users"); return 503; }
                     if (string.IsNullOrEmpty(uid)) { do uid = (nextUid++).ToString(); while (users.ContainsKey(uid)); }
                     u = new User { uid = uid, name = "Player" + uid };
                     users[uid] = u;
