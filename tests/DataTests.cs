@@ -13,12 +13,9 @@ using Xunit;
 /// </summary>
 public class DataTests
 {
-    static readonly Stubs.GameServer server = Stubs.GameServer.Start();
-
     static void Reset()
     {
         Scene.Reset();
-        MySettings.Report_Server_Url = server.Url;
         LoadingManager.levelName = null;
     }
 

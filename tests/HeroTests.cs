@@ -283,8 +283,6 @@ public class HeroTests
     public void TeamLevelIsTheTopHeroLevelAndPowerIsTheSumOfTheFour()
     {
         Scene.Reset();
-        var server = Stubs.GameServer.Start();
-        MySettings.Report_Server_Url = server.Url;
         TactilePlayerData.SetInt("Archerlv", 4);
         Scene.Add<HttpData>("HttpData");
         Text teamLevelText = Ui<Text>("TeamLevelText");
@@ -304,7 +302,6 @@ public class HeroTests
         Assert.Equal(72, Social.reportedScores[MyGameCenter.FightingCapacityBoard]);
         Assert.Equal("72", combat.combatPowerText.text);
         Assert.Equal("5", combat.levelText.text);
-        server.Stop();
     }
 
     [Fact]

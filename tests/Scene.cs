@@ -8,9 +8,13 @@ using UnityEngine;
 /// </summary>
 public static class Scene
 {
+    /// <summary>The game's server stand-in on 127.0.0.1, where every test's server calls go.</summary>
+    public static readonly Stubs.GameServer Server = Stubs.GameServer.Start();
+
     public static void Reset()
     {
         Host.Reset();
+        MySettings.Report_Server_Url = Server.Url;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         DataRead.getInstance().ClearAll();
     }
