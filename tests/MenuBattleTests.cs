@@ -28,6 +28,14 @@ public class MenuBattleTests
     static LevelButton Level(int id) => Scene.Add<LevelButton>("level" + id, b => b.infos.levelID = id);
     static Settings Menu() => Scene.Add<Settings>("Menu");
 
+    /// <summary>The level being played, as the map sets it before the battle.</summary>
+    static void Play(int id)
+    {
+        Manager.levelInfo.PreInit(id);
+        Manager.levelInfo.Init(id);
+        Manager.levelId = id;
+    }
+
     /// <summary>Sets each empty public field of c to a new object of its type (a GameObject, or one holding that component).</summary>
     static void Fill(Component c)
     {
@@ -233,7 +241,7 @@ public class MenuBattleTests
     public void VictoryRunsOnceFromStartShowsChestsAndGameOverTheFailPanel()
     {
         Fresh(6);
-        Level(1).ButtonClick();
+        Play(1);
         VictroyGroup v = Victory();
         int exps = 0;
         Manager.Level.Victroy h = t => exps += t == victroyType.exp ? 1 : 0;
@@ -254,7 +262,7 @@ public class MenuBattleTests
     {
         Fresh(6);
         TactilePlayerData.SetInt("MyDiamonds", 25);
-        Level(1).ButtonClick();
+        Play(1);
         VictroyGroup v = Victory();
         ChestRewardAnimation pop = Scene.Add<ChestRewardAnimation>("Pop", p => { p.gameObject.AddComponent<Image>(); Ui<Text>("N").transform.SetParent(p.transform); });
         v.boxes.ForEach(b => b.rewardAnimation = pop);
