@@ -34,6 +34,9 @@ public class ChestRewardButton : MonoBehaviour {
 	}
 
 	void Start () {
+		// Restores what the locked branch dimmed, e.g. after a difficulty switch.
+		chest.color = Color.white;
+		line.color = Color.white;
 		if (TactilePlayerData.GetInt(gameObject.name + Manager.difficultyLevel.ToString()) == 0) {
 			SlashTools.SetSprite(chest,"SmallChest");
 			// The chest stays dim and cannot be clicked until the preceding level is cleared.
@@ -48,9 +51,6 @@ public class ChestRewardButton : MonoBehaviour {
 					glow.gameObject.SetActive(false);
 				}
 			}else {
-				// Restores what the locked branch dimmed, e.g. after a difficulty switch.
-				chest.color = Color.white;
-				line.color = Color.white;
 				GetComponent<Button>().enabled = true;
 				if (glow) {
 					glow.gameObject.SetActive(true);

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Events for opening and closing an equipment shop; the backpack and the coin header listen.
+/// Events for opening and closing an equipment shop, which the backpack and the coin header listen
+/// to; no shop in the scripts raises them.
 /// </summary>
 public class EquipShopManager
 {
@@ -10,16 +11,4 @@ public class EquipShopManager
 
     public static event OpenEquipShopHandler _openEquipShop;
     public static event CloseEquipShopHandler _closeEquipShop;
-
-    public static void OnOpenEquipShop(List<EquipSellInfo> equipList, string shopName)
-    {
-        if (_openEquipShop != null)
-            _openEquipShop(equipList, shopName);
-    }
-
-    public static void OnCloseEquipShop()
-    {
-        if (_closeEquipShop != null)
-            _closeEquipShop();
-    }
 }

@@ -147,7 +147,6 @@ public class PetSlot : MonoBehaviour
             {
                 transform.FindChild("UpgradeGroup").gameObject.SetActive(false);
                 text_maxLevel.gameObject.SetActive(true);
-                // nextLevel is hidden at max level but never shown again in the else branch.
                 text_nextLevel.gameObject.SetActive(false);
             }
             else

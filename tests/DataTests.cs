@@ -378,6 +378,7 @@ public class DataTests
         });
         RunUntil(() => rank.myRankText.text != null && rank.myRankText.text.Length > 0);
         Transform first = rank.scroll.GetChild(0);
+        Assert.Contains(PlayerData.getPlayerName() + "/5/4321", Rows(rank));
         Assert.Equal("我的排名:" + (Array.IndexOf(Rows(rank), PlayerData.getPlayerName() + "/5/4321") + 1), rank.myRankText.text);
         Assert.True(first.FindChild("rank1").gameObject.activeSelf);
         Assert.False(first.FindChild("rankNumber").gameObject.activeSelf);

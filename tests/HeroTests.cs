@@ -397,6 +397,7 @@ public class HeroTests
         ScrollView view = Carousel(out _);
         view.MoveRight();
         PlayerSkillSwitch panel = SkillPanel(view);
+        Assert.All(panel.skills, row => Assert.True(row.locked.activeSelf && !row.upgradeBtn.activeSelf));
 
         MenuManager.OnSkillUpgradeFinished();
 

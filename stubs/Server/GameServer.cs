@@ -16,7 +16,7 @@ namespace Stubs
 {
     public sealed class GameServer
     {
-        const string BasePath = "/Tinywow";
+        const string BasePath = "/game";
         const int RankRows = 50;
 
         sealed class User { public string uid, name, metadata = "{}"; public bool ranked; public int level, power; public long reportSeq; }
@@ -27,7 +27,7 @@ namespace Stubs
         int nextUid = 10001;
         long reportSeq;
 
-        /// <summary>Base url for MySettings.Report_Server_Url, e.g. "http://127.0.0.1:40123/Tinywow".</summary>
+        /// <summary>Base url for MySettings.Report_Server_Url, e.g. "http://127.0.0.1:40123/game".</summary>
         public string Url { get; }
 
         GameServer(HttpListener l, int port) { listener = l; Url = "http://127.0.0.1:" + port + BasePath; }

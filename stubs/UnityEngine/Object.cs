@@ -203,7 +203,6 @@ namespace UnityEngine
             get => parentT == null ? localEuler : parentT.eulerAngles + localEuler;
             set => localEuler = parentT == null ? value : value - parentT.eulerAngles;
         }
-        public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.euler; }
         public void Rotate(float x, float y, float z) => localEuler = localEuler + new Vector3(x, y, z);
 
         public Transform parent { get => parentT; set => SetParent(value, true); }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the frame loop. MonoBehaviour lifecycle by reflection (Awake, OnEnable, Start, Update,
-// LateUpdate, OnDisable, OnDestroy, OnApplicationPause), Invoke, coroutines, deferred Destroy, level loads, Time and Host.
+// OnDisable, OnDestroy, OnApplicationPause), Invoke, coroutines, deferred Destroy, level loads, Time and Host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.PendingInvoke
         { owner = this, method = methodName, due = Time.exactTime + time, frame = Engine.frame });
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
@@ -25,9 +24,6 @@ namespace UnityEngine
         }
         /// <summary>As in Unity, stops only coroutines started with StartCoroutine(string) under this name.</summary>
         public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines.Where(c => ReferenceEquals(c.owner, this) && c.methodName == methodName).ToList()) c.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines.Where(c => ReferenceEquals(c.owner, this) && ReferenceEquals(c.root, routine)).ToList()) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && ReferenceEquals(routine.owner, this)) routine.Stop(); }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class YieldInstruction { }
@@ -110,7 +106,7 @@ namespace UnityEngine
     public static class Host
     {
         /// <summary>Per frame: clock, Start for new behaviours, Update, due coroutines and Invokes, HOTween,
-        /// LateUpdate, end of frame (WaitForEndOfFrame, pending destroys, pending level load).</summary>
+        /// end of frame (WaitForEndOfFrame, pending destroys, pending level load).</summary>
         public static void RunFrames(int count, float frameSeconds = 1f / 60f)
         {
             for (int i = 0; i < count; i++) Engine.RunFrame(frameSeconds);
@@ -274,8 +270,6 @@ namespace UnityEngine
                 Call(inv.owner, inv.method);
             }
             Holoville.HOTween.HOTween.Update(Time.deltaTime);
-            foreach (var mb in Behaviours().ToList())
-                if (mb.live && mb.started && !mb.destroyed) Call(mb, "LateUpdate");
             RunCoroutines(true);
             EndOfFrame();
         }

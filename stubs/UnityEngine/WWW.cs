@@ -20,8 +20,6 @@ namespace UnityEngine
         public string error => done ? err : null;
         public string text => done ? Encoding.UTF8.GetString(data) : "";
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             Task.Run(async () =>
