@@ -13,40 +13,6 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class GiftTreasureTests
 {
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        go.SetActive(active);
-        return go;
-    }
-
-    /// <summary>The gift panel: one tab per GiftId, in enum order (tab 4 = TotalRecharge).</summary>
-    static void FillGiftPanel(GiftManager gifts)
-    {
-        GameObject root = gifts.gameObject;
-        gifts.title = Child(root, "Title").AddComponent<Text>();
-        gifts.giftContents = ((GiftId[])Enum.GetValues(typeof(GiftId))).Select(id => new GiftContent
-        {
-            giftId = id,
-            name = id.ToString(),
-            selectButton = Child(root, id + "Select"),
-            unselectButton = Child(root, id + "Unselect"),
-            content = Child(root, id + "Content"),
-            tips = Child(root, id + "Tips"),
-            scrollContent = Child(root, id + "Scroll").AddComponent<RectTransform>(),
-        }).ToArray();
-    }
-
-    /// <summary>The gift panel prefab UIController.showGiftCamera instantiates (never in the scene itself).</summary>
-    static GameObject GiftPanelPrefab()
-    {
-        GameObject prefab = new GameObject("GiftCamera");
-        prefab.SetActive(false);
-        FillGiftPanel(prefab.AddComponent<GiftManager>());
-        return prefab;
-    }
-
     static bool[] Markers(GiftManager gifts) => gifts.giftContents.Select(c => c.tips.activeSelf).ToArray();
 
     static TreasureData HuntWithServerTime()
@@ -64,7 +30,7 @@ public class GiftTreasureTests
         Scene.Reset();
         PlayerData.TargetLevel = GuideLevel.Extra_Module;
         PlayerData.setGiftStatus("gift_Login_0", GiftStatus.CanReceive);
-        GameObject prefab = GiftPanelPrefab();
+        GameObject prefab = Scene.GiftPanelPrefab();
         Scene.Add<UIController>("UIController", u => u.giftCameraPrefab = prefab);
 
         Scene.Add<Settings>("Settings").GiftButton();
@@ -94,7 +60,7 @@ public class GiftTreasureTests
         Scene.Reset();
         PlayerData.TargetLevel = GuideLevel.Extra_Module;
         PlayerData.setGiftStatus("gift_NewPlayer_0", GiftStatus.HasReveice);
-        GameObject prefab = GiftPanelPrefab();
+        GameObject prefab = Scene.GiftPanelPrefab();
         Scene.Add<UIController>("UIController", u => u.giftCameraPrefab = prefab);
 
         GiftManager gifts = UIController.Instance.showGiftCamera().GetComponent<GiftManager>();
@@ -165,7 +131,7 @@ public class GiftTreasureTests
             Scene.Add<Settings>("Settings").SroreButton(false);
             Assert.Equal((true, false, (Action)null), store[0]);
 
-            GiftManager gifts = Scene.Add<GiftManager>("GiftCamera", FillGiftPanel);
+            GiftManager gifts = Scene.Add<GiftManager>("GiftCamera", Scene.FillGiftPanel);
             gifts.gotoBuy();
             Assert.False(gifts.gameObject.activeSelf);
             Assert.True(store[1].isOpen && store[1].isShowKey);
@@ -174,9 +140,9 @@ public class GiftTreasureTests
 
             NotEnoughGroup dialog = Scene.Add<NotEnoughGroup>("NotEnough", n =>
             {
-                n.group = Child(n.gameObject, "Group", false);
-                n.goldGroup = Child(n.group, "Gold", false);
-                n.diamondGroup = Child(n.group, "Diamond", false);
+                n.group = Scene.Child(n.gameObject, "Group", false);
+                n.goldGroup = Scene.Child(n.group, "Gold", false);
+                n.diamondGroup = Scene.Child(n.group, "Diamond", false);
             });
             // Every sender of a coin shortage passes Coins (slip 4: Gold = Coins).
             Assert.False(PlayerData.isResourceEnough(1, ItemType.Coins));
@@ -204,23 +170,23 @@ public class GiftTreasureTests
     {
         return Scene.Add<KeyRewardsInterface>("KeyRewardsInterface", k =>
         {
-            k.group = Child(k.gameObject, "Group", false);
-            k.backGround = Child(k.gameObject, "BackGround", false).AddComponent<Image>();
+            k.group = Scene.Child(k.gameObject, "Group", false);
+            k.backGround = Scene.Child(k.gameObject, "BackGround", false).AddComponent<Image>();
         });
     }
 
     static KeyRewards Reward(GameObject group, string name, KeyRewards.rewardType type, int target, int count)
     {
-        KeyRewards reward = Child(group, name).AddComponent<KeyRewards>();
+        KeyRewards reward = Scene.Child(group, name).AddComponent<KeyRewards>();
         reward._rewardType = type;
         reward.targetKeys = target;
         reward.rewardCount = count;
-        reward.slider = Child(reward.gameObject, "Slider").AddComponent<Image>();
-        reward.sliderText = Child(reward.gameObject, "SliderText").AddComponent<Text>();
-        reward.claimButton = Child(reward.gameObject, "Claim");
+        reward.slider = Scene.Child(reward.gameObject, "Slider").AddComponent<Image>();
+        reward.sliderText = Scene.Child(reward.gameObject, "SliderText").AddComponent<Text>();
+        reward.claimButton = Scene.Child(reward.gameObject, "Claim");
         reward.claimButton.AddComponent<Image>();
         reward.claimButton.AddComponent<Button>();
-        Child(reward.claimButton, "Label").AddComponent<Text>();
+        Scene.Child(reward.claimButton, "Label").AddComponent<Text>();
         return reward;
     }
 
@@ -281,7 +247,7 @@ public class GiftTreasureTests
         MenuManager._openPackage += handler;
         try
         {
-            Action<PackageGroup> banner = p => { p.gameObject.AddComponent<Image>(); p.newbiePackage = Child(p.gameObject, "Newbie"); };
+            Action<PackageGroup> banner = p => { p.gameObject.AddComponent<Image>(); p.newbiePackage = Scene.Child(p.gameObject, "Newbie"); };
             PackageGroup package = Scene.Add("Package", banner);
             Scene.Add<Settings>("Settings").PackageButton();
             Assert.Equal(0, opened);
@@ -316,8 +282,8 @@ public class GiftTreasureTests
         Scene.Add<ObjectBuffer>("ObjectBuffer", b => b.objects = new[] { new Buffer { prefab = hero, bufferSize = 1 } });
         UIController ui = Scene.Add<UIController>("UIController", u =>
         {
-            u.playerSelectCamera = Child(u.gameObject, "PlayerSelectCamera");
-            u.treasureCamera = Child(u.gameObject, "TreasureCamera", false);
+            u.playerSelectCamera = Scene.Child(u.gameObject, "PlayerSelectCamera");
+            u.treasureCamera = Scene.Child(u.gameObject, "TreasureCamera", false);
         });
         Host.RunFrames(1);
         Scene.Add<Settings>("Settings").TreasurePanelButton();

@@ -326,6 +326,13 @@ public class InventoryTests
 
         guide.selectTab("ring");
         Assert.Equal((true, true, false), (guide.ringContent.activeSelf, guide.ringSelectBtn.activeSelf, guide.weaponContent.activeSelf));
+        // Buying an item with no clear drop level opens its gift tab (1046: tab 3).
+        Ui<UIController>("UI", u => u.giftCameraPrefab = Scene.GiftPanelPrefab());
+        guide.selectItem(1046);
+        guide.gotoBuy.GetComponent<Button>().onClick.Invoke();
+        GiftManager gift = UnityEngine.Object.FindObjectOfType<GiftManager>();
+        Assert.True(gift.giftContents[3].content.activeSelf);
+        Assert.Equal(620, gift.giftContents[3].scrollContent.anchoredPosition.y);
     }
 
     [Fact]

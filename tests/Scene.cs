@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host's part of a test: a fresh engine, save store and table cache, and the objects a job's
@@ -63,5 +65,39 @@ public static class Scene
             c => new Buffer { prefab = Hero(c), bufferSize = 1 }));
         Host.RunFrames(1);
         return pool;
+    }
+
+    public static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        go.SetActive(active);
+        return go;
+    }
+
+    /// <summary>The gift panel: one tab per GiftId, in enum order (tab 4 = TotalRecharge).</summary>
+    public static void FillGiftPanel(GiftManager gifts)
+    {
+        GameObject root = gifts.gameObject;
+        gifts.title = Child(root, "Title").AddComponent<Text>();
+        gifts.giftContents = ((GiftId[])Enum.GetValues(typeof(GiftId))).Select(id => new GiftContent
+        {
+            giftId = id,
+            name = id.ToString(),
+            selectButton = Child(root, id + "Select"),
+            unselectButton = Child(root, id + "Unselect"),
+            content = Child(root, id + "Content"),
+            tips = Child(root, id + "Tips"),
+            scrollContent = Child(root, id + "Scroll").AddComponent<RectTransform>(),
+        }).ToArray();
+    }
+
+    /// <summary>The gift panel prefab UIController.showGiftCamera instantiates (never in the scene itself).</summary>
+    public static GameObject GiftPanelPrefab()
+    {
+        GameObject prefab = new GameObject("GiftCamera");
+        prefab.SetActive(false);
+        FillGiftPanel(prefab.AddComponent<GiftManager>());
+        return prefab;
     }
 }
