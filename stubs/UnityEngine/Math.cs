@@ -51,7 +51,6 @@ namespace UnityEngine
     {
         internal Vector3 euler;
         public static Quaternion identity => new Quaternion();
-        internal static Quaternion Euler(Vector3 e) => new Quaternion { euler = e };
         public override string ToString() => "Euler" + euler;
     }
 

@@ -39,7 +39,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
@@ -314,7 +313,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine, methodName = name };
+            var co = new Coroutine { owner = owner, methodName = name };
             co.stack.Push(routine);
             coroutines.Add(co);
             co.Step();
