@@ -85,7 +85,7 @@ public class EquipGroupSwitch : MonoBehaviour
                     {
                         //如果是刺客，允许装备盾
 
-                        if (!(myPlayer.character == Characters.Assassin && (wearEquipType == EquipType.Shield) && (equips.equipType == EquipType.OffHand)))
+                        if (!(myPlayer.character == Characters.Assassin && (wearEquipType == EquipType.Shield) && (equips.equipType == EquipType.Skin)))
                          {
                              item.color = Color.red;
                          }                              		

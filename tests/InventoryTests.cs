@@ -268,7 +268,7 @@ public class InventoryTests
         InvertroyManager.SetCharacter(Characters.Assassin);
         InventroySlot cloak = Cell(grid, "shadow_cloak");
         cloak.Down();
-        Assert.Equal(new[] { true, true, true, true, false }, Red(worn));
+        Assert.Equal(new[] { true, true, true, false, false }, Red(worn));
         worn[ET.Shield].Enter(); cloak.Up();
         Assert.Equal("shadow_cloak", Worn(ET.Shield, Characters.Assassin).equipModel);
         Assert.Equal("shadow_cloak", hero.ani.skeleton.Attachments["shield"]);
