@@ -12,6 +12,7 @@ public class ServerManager : MonoBehaviour
         // Persists across scene loads. Each new instance replaces the static bmobUnity.
         DontDestroyOnLoad(gameObject);
         bmobUnity = GetComponent<BmobUnity>();
+        DataRead.getInstance().getOtherDataManager().timeData.networkCheck();
         Login();
     }
     private float time;

@@ -69,8 +69,6 @@ public class DailyTests
         Boot();
         TactilePlayerData.SetInt("DailyID", 2);
         TactilePlayerData.SetString("DailyLastDate", Yesterday());
-        // Server time was asked earlier in the session (as GiftManager.Start and the energy counters do).
-        DataRead.getInstance().getOtherDataManager().timeData.networkCheck();
 
         DailyRewardGroup g = SignPanel();
         Host.RunFrames(2);

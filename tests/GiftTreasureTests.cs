@@ -18,10 +18,7 @@ public class GiftTreasureTests
     static TreasureData HuntWithServerTime()
     {
         Scene.Add<ServerManager>("ServerManager", s => s.gameObject.AddComponent<BmobUnity>());
-        OtherDataManager other = DataRead.getInstance().getOtherDataManager();
-        // The time is asked for by the first screen that checks the network, as the gift screen does.
-        other.timeData.networkCheck();
-        return other.treasureData;
+        return DataRead.getInstance().getOtherDataManager().treasureData;
     }
 
     [Fact]
@@ -344,7 +341,6 @@ public class GiftTreasureTests
         Scene.Reset();
         TreasureData hunt = DataRead.getInstance().getOtherDataManager().treasureData;
         hunt.petSelect = "PetSlot1";
-        DataRead.getInstance().getOtherDataManager().timeData.networkCheck(); // no BmobUnity: no server time
 
         Assert.False(hunt.startWork());
         Assert.Equal(-1, hunt.remainingTime);

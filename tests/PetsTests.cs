@@ -338,8 +338,7 @@ public class PetsTests : System.IDisposable
         Assert.Equal(PetsType.None, PetsManager.GetTargetPet());
         Assert.Equal(TreasureData.TreasureStatus.Working, hunt.workStatus);
 
-        ServerManager.bmobUnity = Obj("Bmob").AddComponent<cn.bmob.api.BmobUnity>();
-        DataRead.getInstance().getOtherDataManager().timeData.networkCheck();
+        Scene.Add<ServerManager>("ServerManager", s => s.gameObject.AddComponent<cn.bmob.api.BmobUnity>());
         slot.BattleButton();
         prompt.sureClick();
         Assert.Equal(TreasureData.TreasureStatus.Free, hunt.workStatus);
