@@ -239,6 +239,7 @@ public class HeroTests
 
         view.MoveRight();
         button.ButtonClick();
+        Assert.Equal("UnlockCN", button.GetComponent<Image>().sprite?.name);
         Assert.True(dialog.group.activeSelf);
         dialog.OkButton();
 
@@ -322,6 +323,7 @@ public class HeroTests
         SkillBtn[] rows = panel.skills.ToArray();
 
         Assert.Equal("猛击", rows[0].skillName.text);
+        Assert.Equal(new[] { "WarriorSkill01", "WarriorSkill02", "WarriorSkill03" }, System.Array.ConvertAll(rows, r => r.skillIcon.sprite?.name));
         Assert.Equal("Lv.01", rows[0].skillLevel.text);
         Assert.Equal("对随机一名敌人造成相当于普通攻击力100%的伤害", rows[0].skilLDesc.text);
         Assert.Equal("200", rows[0].upgradeCost.text);

@@ -106,7 +106,7 @@ public class MenuBattleTests
         RunFrames(1);
         Application.LoadLevel("Home");
         RunFrames(1);
-        Equal((true, 60, "B"), (cancelled, Application.targetFrameRate, label.text));
+        Equal((true, 60, "B", "Chinese"), (cancelled, Application.targetFrameRate, label.text, label.font?.name));
         True(GameObject.Find("AudioManager") != null && server != null && PlayerData.loginTime.Date == System.DateTime.Now.Date);
         Same(server.GetComponent<BmobUnity>(), ServerManager.bmobUnity);
     }
@@ -263,6 +263,7 @@ public class MenuBattleTests
         Fresh(6);
         TactilePlayerData.SetInt("MyDiamonds", 25);
         Play(1);
+        Manager.difficultyLevel = 3;
         VictroyGroup v = Victory();
         ChestRewardAnimation pop = Scene.Add<ChestRewardAnimation>("Pop", p => { p.gameObject.AddComponent<Image>(); Ui<Text>("N").transform.SetParent(p.transform); });
         v.boxes.ForEach(b => b.rewardAnimation = pop);

@@ -29,8 +29,6 @@ public class PetsTests : System.IDisposable
         Manager.Level._playerTrun -= Turn;
         SmallTipsManager._showSmallTip -= Tip;
         SmallTipsManager._showNotEnough -= NotEnough;
-        Spine.AnimationState.DefaultDurations.Clear();
-        Spine.AnimationState.DefaultEvents.Clear();
     }
 
     static GameObject Obj(string name, Transform parent = null, bool active = true)
@@ -106,12 +104,6 @@ public class PetsTests : System.IDisposable
         PetCreator creator = Scene.Add<PetCreator>("PetCreator", c => c.targetPos = c.transform);
         Host.RunFrames(1);
         return creator.GetComponentInChildren<Pets>();
-    }
-
-    static void Anim(string name, params (float, string)[] events)
-    {
-        Spine.AnimationState.DefaultDurations[name] = 1f;
-        Spine.AnimationState.DefaultEvents[name] = new List<(float time, string name)>(events);
     }
 
     [Fact]
@@ -351,7 +343,6 @@ public class PetsTests : System.IDisposable
     public void IceSpiderTurnHitsAnEnemyWithItsStarDamage_ThenHandsTheTurnBack()
     {
         Scene.Reset();
-        Anim("Attack", (0.1f, "MoveToTarget"), (0.4f, "Attack"), (0.6f, "MoveBack"));
         BattlePet(PetsType.IceSpider, 3);
         GameObject enemy = Obj("Enemy");
         enemy.tag = "Enemy";
@@ -371,7 +362,6 @@ public class PetsTests : System.IDisposable
     public void FaerieDragonTurnHealsTheWeakestHero()
     {
         Scene.Reset();
-        Anim("Skill", (0.5f, "Skill"));
         BattlePet(PetsType.FaerieDragonPet, 3);
         GameObject a = Scene.Hero(Characters.Warrior), b = Scene.Hero(Characters.Archer);
         a.SetActive(true);

@@ -1,7 +1,8 @@
 // Stand-in for the Spine runtime 3.0-3.4 (namespaces Spine and Spine.Unity), without skeleton data
-// files: animations are names with a duration and an optional list of timed events, taken from
-// plain settable tables (empty by default; every animation then lasts DefaultDuration and raises
-// no Event). The skeleton keeps skin and attachments as plain readable state; nothing is drawn.
+// files: what a skeleton file would hold of an animation, its length and its timed events, is the
+// SkeletonAnimation's plain list `animations`, set in its prefab (an animation not listed lasts
+// DefaultDuration and raises no Event). The skeleton keeps skin and attachments as plain readable
+// state; nothing is drawn.
 using System.Collections.Generic;
 
 namespace Spine
@@ -15,6 +16,23 @@ namespace Spine
         public string Name { get; }
         public Event(string name) { Name = name; }
         public override string ToString() => Name;
+    }
+
+    /// <summary>One animation of the skeleton file: its length and its events, in time order.</summary>
+    [System.Serializable]
+    public class AnimationData
+    {
+        public string name;
+        public float duration = 1f;
+        public EventData[] events = new EventData[0];
+    }
+
+    /// <summary>An event key of an animation: its time in seconds and the event's name.</summary>
+    [System.Serializable]
+    public class EventData
+    {
+        public float time;
+        public string name;
     }
 
     public class Skeleton
@@ -35,14 +53,10 @@ namespace Spine
     /// of each loop (loopCount = loops done), while the finishing entry is still current.</summary>
     public class AnimationState
     {
-        /// <summary>Duration for animations in no table.</summary>
+        /// <summary>Duration for animations the skeleton file does not list.</summary>
         public static float DefaultDuration = 1f;
-        /// <summary>Tables shared by every state: name to duration, name to (time, event name).</summary>
-        public static readonly Dictionary<string, float> DefaultDurations = new Dictionary<string, float>();
-        public static readonly Dictionary<string, List<(float time, string name)>> DefaultEvents = new Dictionary<string, List<(float time, string name)>>();
-        /// <summary>This state's own tables, looked up before the shared ones.</summary>
-        public readonly Dictionary<string, float> animationDurations = new Dictionary<string, float>();
-        public readonly Dictionary<string, List<(float time, string name)>> animationEvents = new Dictionary<string, List<(float time, string name)>>();
+        /// <summary>The skeleton file's animations by name.</summary>
+        internal readonly Dictionary<string, AnimationData> animations = new Dictionary<string, AnimationData>();
 
         public event EventDelegate Event;
         public event CompleteDelegate Complete;
@@ -62,8 +76,7 @@ namespace Spine
 
         Entry NewEntry(string name, bool loop)
         {
-            float d;
-            if (!animationDurations.TryGetValue(name, out d) && !DefaultDurations.TryGetValue(name, out d)) d = DefaultDuration;
+            float d = animations.TryGetValue(name, out AnimationData data) ? data.duration : DefaultDuration;
             return new Entry { name = name, loop = loop, duration = d > 0.001f ? d : 0.001f };
         }
 
@@ -119,10 +132,9 @@ namespace Spine
                 if (!cur.loop && cur.loops > 0) return true; // held on its last frame
                 float seg = System.Math.Min(step, cur.duration - cur.local);
                 bool reachesEnd = step >= cur.duration - cur.local;
-                List<(float time, string name)> events;
-                if (animationEvents.TryGetValue(cur.name, out events) || DefaultEvents.TryGetValue(cur.name, out events))
+                if (animations.TryGetValue(cur.name, out AnimationData data))
                 {
-                    foreach (var ev in events.ToArray())
+                    foreach (EventData ev in data.events)
                     {
                         if (ev.time >= cur.local && (ev.time < cur.local + seg || reachesEnd))
                         {
@@ -160,12 +172,18 @@ namespace Spine.Unity
     {
         public Spine.AnimationState state = new Spine.AnimationState();
         public Spine.Skeleton skeleton = new Spine.Skeleton();
+        /// <summary>The skeleton file's animations, as the prefab sets them.</summary>
+        public Spine.AnimationData[] animations = new Spine.AnimationData[0];
 
         // Fresh per instance, so a copied component never shares its state with the original.
         void Awake()
         {
             state = new Spine.AnimationState();
             skeleton = new Spine.Skeleton();
+            foreach (Spine.AnimationData data in animations)
+            {
+                state.animations[data.name] = data;
+            }
         }
 
         void Update()
