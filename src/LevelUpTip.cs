@@ -87,9 +87,8 @@ public class LevelUpTip : MonoBehaviour {
 			TipTargetManager father=TipTargetManager.getTipTargetManager("PlayerInfoCamera");
 			father.SetTargetActive("backButton",true);
 			hand1.SetActive(true);
-			// Rotates by +90 here, where EquipTip uses -90; the rotation is reset to an absolute
-			// value before the next step.
-			hand1.transform.Rotate(0,0,90);
+			// Set outright, so adding stats again does not turn the hand further.
+			hand1.transform.eulerAngles=new Vector3(0,0,-90);
 			father.objToTargetPostion(hand1,"backButton");
 			hand1.transform.localPosition+=new Vector3(150,0,0);
 			HelpManager.TipMoveLoop_Left(hand1.transform,-0.5f);

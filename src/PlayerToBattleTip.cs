@@ -32,6 +32,7 @@ public class PlayerToBattleTip : MonoBehaviour
     void Handle_setPlayerToBattle()
     {
         gameObject.SetActive(false);
+        HOTween.Kill(transform);
         HelpManager.HasPlayerToBattle = 1;
     }
     void Handle_playerSelector(bool isOpen)
@@ -43,8 +44,10 @@ public class PlayerToBattleTip : MonoBehaviour
             {
                 hand.SetActive(true);
                 // Tweens this object, not the hand, looping from its position to the target
-                // forever; restart jumps back each cycle.
-                HOTween.To(transform, 2, new TweenParms().Prop("position", to.position).Loops(-1, LoopType.Restart));
+                // until the step is done; restart jumps back each cycle, and a reopened selector
+                // keeps the loop already running.
+                if (!HOTween.IsTweening(transform))
+                    HOTween.To(transform, 2, new TweenParms().Prop("position", to.position).Loops(-1, LoopType.Restart));
                 Invoke("DisableWarrior", 0.02f);
             }
         }

@@ -104,7 +104,11 @@ public class PotionTip : MonoBehaviour
             {
                 hand1.SetActive(false);
                 hand2.SetActive(true);
-                HOTween.To(hand2.transform, 2, new TweenParms().Prop("position", player.transform.position).Loops(-1, LoopType.Restart));
+                // A reopened bag keeps the loop already running instead of adding a second one.
+                if (!HOTween.IsTweening(hand2.transform))
+                {
+                    HOTween.To(hand2.transform, 2, new TweenParms().Prop("position", player.transform.position).Loops(-1, LoopType.Restart));
+                }
             }
         }
     }

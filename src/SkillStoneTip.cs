@@ -75,9 +75,8 @@ public class SkillStoneTip : MonoBehaviour
         TipTargetManager targetManager = TipTargetManager.getTipTargetManager("PlayerInfoCamera");
         targetManager.SetTargetActive("backButton", true);
         tipHand1.SetActive(true);
-        // Rotate adds 90 degrees to whatever rotation the hand already has, unlike the other steps
-        // that set eulerAngles outright.
-        tipHand1.transform.Rotate(0, 0, 90);
+        // Set outright like the other steps, so a repeated click does not turn the hand further.
+        tipHand1.transform.eulerAngles = new Vector3(0, 0, -90);
         targetManager.objToTargetPostion(tipHand1, "backButton");
         // Offset in local units so the hand sits beside the back button rather than over it.
         tipHand1.transform.localPosition += new Vector3(150, 0, 0);

@@ -82,6 +82,7 @@ public class UiManager : MonoBehaviour {
 		HOTween.To(this,1,"exp",_exp);
 		while (HOTween.IsTweening(this)) {
 			expText.text = exp.ToString();
+			yield return null;
 		}
 		yield return null;
 	}

@@ -215,6 +215,19 @@ public class MenuBattleTests
     }
 
     [Fact]
+    public void HudExpCountUpLetsFramesRunUntilItsTweenEnds()
+    {
+        Fresh(6);
+        UiManager hud = Hud();
+        RunFrames(1);
+        var addExp = typeof(UiManager).GetMethod("AddExp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        hud.StartCoroutine((System.Collections.IEnumerator)addExp.Invoke(hud, new object[] { 5 }));
+        True(Holoville.HOTween.HOTween.IsTweening(hud));
+        RunSeconds(1.1f);
+        False(Holoville.HOTween.HOTween.IsTweening(hud));
+    }
+
+    [Fact]
     public void SkillBarGlowBurstRestartsWhenRetriggered()
     {
         Fresh(6);
