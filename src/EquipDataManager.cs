@@ -150,8 +150,10 @@ public class EquipDataManager{
 	
 	public void delMyEquip(string id){
 		if (_myEquipList.Contains (id)) {
-			MyEquip temp = _myEquipDic[id];
-			temp.delMyEquipData ();
+			// A piece whose data failed to load is only in the list.
+			if (_myEquipDic.ContainsKey (id)) {
+				_myEquipDic [id].delMyEquipData ();
+			}
 			_myEquipList.Remove(id);
 			_myEquipDic.Remove(id);
 			saveMyEquipList ();

@@ -282,7 +282,9 @@ public class InvertroyManager : MonoBehaviour
 										int upSlotIndex = DataRead.getInstance ().getUpEquipDataManager ().getSoltIndex (selectIndex);
 										string oldEquipId = DataRead.getInstance ().getUpEquipDataManager ().getUpSoltsValue (upSlotIndex);
 										DataRead.getInstance ().getUpEquipDataManager ().setUpSoltsValue (upSlotIndex, "Slot");
-										DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip);
+										if (oldEquipId != "Slot") {
+												DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip);
+										}
 										// step 2: up equips
 										UnityEngine.Object.FindObjectOfType<UpEquip> ().upSolt ();
 										selectSlot.GetComponentInParent<UpgradeSlot> ().upSlot ();
@@ -290,11 +292,14 @@ public class InvertroyManager : MonoBehaviour
 								} else if (BackpackManager.isInBackpack (selectIndex) && targetIndex == 999) {
 										// 务必放到目标装备槽内
 										InventroySlot invertroySlot = selectSlot.gameObject.GetComponentInParent<InventroySlot> ();
-										// Taken out of the backpack, with its cell as the origin.
-										DataRead.getInstance ().getBackpackManager ().takeOut (invertroySlot.back.key, 1);
-										DataRead.getInstance ().getUpEquipDataManager ().setNeedUpEquipId (invertroySlot.back.key, selectIndex);
-										UnityEngine.Object.FindObjectOfType<UpEquip> ().upSolt ();
-										creator.allSlotsRefrash ();
+										if (invertroySlot.back.itemType == ItemType.Equip && invertroySlot.back.count > 0
+												&& invertroySlot.back.myEquip.getEquipData ().equipType != EquipType.Strengthen) { // 强化装备不能放到强化栏
+												// Taken out of the backpack, with its cell as the origin.
+												DataRead.getInstance ().getBackpackManager ().takeOut (invertroySlot.back.key, 1);
+												DataRead.getInstance ().getUpEquipDataManager ().setNeedUpEquipId (invertroySlot.back.key, selectIndex);
+												UnityEngine.Object.FindObjectOfType<UpEquip> ().upSolt ();
+												creator.allSlotsRefrash ();
+										}
 								}
 						}
 				}

@@ -10,6 +10,7 @@ using Holoville.HOTween;
 public class PetEgg : MonoBehaviour {
 
     float startSize;
+    Vector3 startPosition;
 
     public GameObject pets;
     public GameObject getPetButton;
@@ -28,6 +29,7 @@ public class PetEgg : MonoBehaviour {
     void OnEnable()
     {
         startSize = transform.localScale.x;
+        startPosition = transform.localPosition;
         pets.SetActive(false);
         // Crack state resets on every enable, so the egg can be opened again.
         targetTimes = 0;
@@ -107,9 +109,10 @@ public class PetEgg : MonoBehaviour {
     {
         if (targetTimes < 2)
         {
-            // Stop any running shake and reset rotation so shakes never stack.
+            // Stop any running shake and reset rotation and position so shakes never stack.
             HOTween.Kill(transform);
             transform.eulerAngles = Vector3.zero;
+            transform.localPosition = startPosition;
             // Integer Range excludes its max: the tilt is -15 to 14 degrees and each offset is -1
             // or 0.
             HOTween.Shake(transform, 0.25f, new TweenParms().Prop("eulerAngles", new Vector3(0, 0, UnityEngine.Random.Range(-15, 15))).Prop("position", transform.position + new Vector3(UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-1, 1))), 0.1f, 0.12f);

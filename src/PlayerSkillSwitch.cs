@@ -161,8 +161,9 @@ public class PlayerSkillSwitch : MonoBehaviour {
             //设置默认按钮显示
             foreach (var item in skills)
             {
-                // Only the skill just unlocked gets its set-default button back.
-                if (item.skillType == _skillType)
+                // Only the skill just unlocked gets its set-default button back, unless it is the
+                // third skill or already the default.
+                if (item.skillType == _skillType && _skillType != SkillType.Skill03 && PlayerData.DefaultSkill(characters) != (int)_skillType)
                 {
                     item.setDefaultBtn.SetActive(true);
                 }

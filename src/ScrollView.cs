@@ -315,9 +315,6 @@ public class ScrollView : MonoBehaviour
     {
         if (curPlayer > 0)
         {
-            //第二套职业未开启
-            if (curPlayer == 1 && Manager.TargetLevel == 5)
-                return;
             curPlayer--;
             ScrollViewManager.OnScrollStart();
             ScrollViewManager.OnMoveLeft();

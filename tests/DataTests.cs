@@ -207,6 +207,18 @@ public class DataTests
         Assert.Equal(3, new TreasureData().getCurrentItem(ItemType.Equip, 1501));
     }
 
+    [Fact]
+    public void AnOwnedIdWhosePieceDataIsGoneCanStillBeDeleted()
+    {
+        Reset();
+        string id = DataRead.getInstance().getEquipDataManager().creatNewEquip("iron_sword").Id;
+        TactilePlayerData.DeleteKey("myEquip_" + id);
+        DataRead.getInstance().ClearAll();
+        DataRead.getInstance().getEquipDataManager().delMyEquip(id);
+        DataRead.getInstance().ClearAll();
+        Assert.False(DataRead.getInstance().getEquipDataManager().hasMyEquipById(id));
+    }
+
     // 2.4: the start scene logs in with the saved uid, holds the server's copy, saves uid and name,
     // goes home; changes are uploaded a few seconds later until CloseAutoSave.
     [Fact]

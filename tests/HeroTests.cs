@@ -281,6 +281,19 @@ public class HeroTests
     }
 
     [Fact]
+    public void AtLevel5TheCarouselStopsAtTheArcherAndGoesBackLeft()
+    {
+        Scene.Reset();
+        PlayerData.TargetLevel = 5;
+        ScrollView view = Carousel(out _);
+        view.MoveRight();
+        view.MoveRight();
+        Assert.Equal(Characters.Archer, view.getCurPlayer().character);
+        view.MoveLeft();
+        Assert.Equal(Characters.Warrior, view.getCurPlayer().character);
+    }
+
+    [Fact]
     public void TeamLevelIsTheTopHeroLevelAndPowerIsTheSumOfTheFour()
     {
         Scene.Reset();

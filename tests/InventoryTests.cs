@@ -424,6 +424,28 @@ public class InventoryTests
     }
 
     [Fact]
+    public void EmptySlotsAndStonesAreNotTakenAsThePieceToUpgradeOrIntoTheBackpack()
+    {
+        Begin();
+        InventroyCreator grid = Grid(4);
+        UIController ui = Screens(out UpEquip up);
+        AddItem("iron_sword");
+        AddItem("Strengthen1", 2);
+        string sword = Cell(grid, "iron_sword").back.key, stone = Cell(grid, "Strengthen1").back.key;
+        Bag.takeOut(sword, 1);
+        Up.setNeedUpEquipId(sword, 0);
+        ui.showUpEquipCamera();
+        Host.RunFrames(1);
+        Image select = up.GetComponentInChildren<UpgradeSelectSlot>().star;
+        InventroySlot stones = Cell(grid, "Strengthen1");
+        stones.Down(); up.GetComponentInChildren<UpgradeSelectSlot>().Enter(); stones.Up();
+        void Drop(Image from, Image to) { SetSelectSlot(from); SetTargetSlot(to); moveItemOver(); ClearSelectSlot(); }
+        Drop(grid.slots[3].star, select);
+        Drop(up.upSlots[0].star, grid.slots[3].star);
+        Assert.Equal((sword, 2, 1), (Up.needUpEquipId, Bag.getPropCount(stone), Bag.getAllBackInfoList().Count));
+    }
+
+    [Fact]
     public void OlderUpgradePanelSlidesInAndShowsItsHowToOnlyOnce()
     {
         Begin();
