@@ -96,6 +96,7 @@ public class CoinsGroupSwitch : MonoBehaviour {
 	}
 
 	void OnDisable() {
+		MenuManager._showHub -= Handle_playerSet;
 		MenuManager._playerSet -= Handle_playerSet;
 		PotionManager._openPotionShop -= Handle_openPotionShop;
 		MenuManager._skillUpgrade -= Handle_skillUpgrade;

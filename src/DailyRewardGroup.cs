@@ -27,9 +27,8 @@ public class DailyRewardGroup : MonoBehaviour
 			totalSeconds = DataRead.getInstance ().getOtherDataManager ().timeData.getTimeStamp ();
 			DateTime currentTime = SlashTools.UnixTimeStampToDateTime (totalSeconds);
 			DateTime lastTime = GetLastDate ();
-			// Days are compared by DayOfYear only, so the same day number in a different year
-			// counts as already claimed.
-			if (currentTime.DayOfYear != lastTime.DayOfYear) {
+			// Whole dates are compared, so the same day number in a different year is a new day.
+			if (currentTime.Date != lastTime.Date) {
 				CheckServerTime (true);
 			}
 		}
@@ -90,7 +89,7 @@ public class DailyRewardGroup : MonoBehaviour
 		}
 		DateTime currentTime = SlashTools.UnixTimeStampToDateTime (totalSeconds);
 		DateTime lastTime = GetLastDate ();
-		if (currentTime.DayOfYear != lastTime.DayOfYear) {
+		if (currentTime.Date != lastTime.Date) {
 			rewardButton.SetActive (true);
 			// A new day clears the claimed flag, so Notification schedules the reminder again.
 			DailyRewardManager.ClearDailyReward ();

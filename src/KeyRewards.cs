@@ -61,10 +61,10 @@ public class KeyRewards : MonoBehaviour {
     public void ClaimButton()
     {
 
-        // skillStones has no case, so claiming it grants nothing but still marks it claimed. keys
-        // pays out diamonds.
+        // Skill upgrades are paid in coins, so skillStones pays out coins. keys pays out diamonds.
         switch (_rewardType)
         {
+            case rewardType.skillStones:
             case rewardType.coins:
                 PlayerData.SaveCoins(rewardCount, 0, GoldCost.UNKNOWN, null);
                 break;

@@ -27,15 +27,15 @@ public class MissionManager : MonoBehaviour {
 		DataRead.getInstance().getOtherDataManager().timeData.networkCheck(delegate{
 			//获得当前时间 
 			int nowTimestamp = DataRead.getInstance().getOtherDataManager().timeData.getTimeStamp();
-			// Only DayOfYear is compared below, so two dates exactly one year apart count as the
-			// same day.
+			// Whole dates are compared below, so two dates exactly one year apart are different
+			// days.
 			now = SlashTools.UnixTimeStampToDateTime(nowTimestamp);
 
 			//获得上次检测时间
 			DateTime lastDate = GetLastDate();
 
 			//如果与新的一天，就重设任务完成情况，否则就用上次的数据
-			if(now.DayOfYear != lastDate.DayOfYear){
+			if(now.Date != lastDate.Date){
 				
 				isRefresh = true;//是否是更新
 				

@@ -20,7 +20,7 @@ public class Notification : MonoBehaviour
             if (!DailyRewardManager.HasDailyRewardFinidhed())
             {
                 String text = "Get Your Daily Reward";
-                if (Application.systemLanguage == SystemLanguage.Chinese)
+                if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
                 {        
                     text = "英雄！你今天好像还没签到哦";
                 }

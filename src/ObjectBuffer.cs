@@ -133,7 +133,11 @@ public class ObjectBuffer : MonoBehaviour
     {
         GameObject obj = (objectTables[key] as Buffer).GetGameObject();
 
-        obj.name = key;
+        // An extra instance keeps its marker so DestroyBufferObject destroys it.
+        if (obj.name != "CanDestroy")
+        {
+            obj.name = key;
+        }
 
         obj.SetActive(isChangeToActive);
         return obj;

@@ -285,8 +285,12 @@ public class TreasureData
                 {
                     allWorkTime = 0;
                 }
+                else if (allWorkTime > WORK_GAP_TIME)
+                {
+                    allWorkTime = WORK_GAP_TIME;
+                }
                 // Example: 3000 rolled gold after 10800 seconds gives 3000 × 0.5 = 1500. Time past
-                // 21600 seconds scales above the full amount, because nothing caps it.
+                // 21600 seconds pays the full amount and no more.
                 gold = (int)(gold * (allWorkTime / (float)WORK_GAP_TIME));
                 DataRead.getInstance().AddResource(ItemType.Gold, 0, gold);
                 addHistoryItem(ItemType.Gold, 0, gold);

@@ -42,8 +42,9 @@ public class Rank : MonoBehaviour {
     { 
         HttpData.instance.loadPowerRank(www =>
             {
-                // Only a response without an error fills the list.
-                if (www.error == null)
+                // Only a response without an error, arriving while the board is still open, fills
+                // the list.
+                if (www.error == null && this != null)
                 {
                     string str = SlashTools.GetWWWContent(www);
 

@@ -26,9 +26,10 @@ public class RewardSetting : MonoBehaviour
 
 	public void GetReward()
 	{
-		// SkillStones grants nothing, yet the claimed mark is still shown.
+		// Skill upgrades are paid in coins, so SkillStones pays out coins.
 		switch (_type)
 		{
+		case type.SkillStones:
 		case type.Coins:
 			PlayerData.SaveCoins(rewardCount, 0, GoldCost.UNKNOWN, null);
 			break;

@@ -216,6 +216,19 @@ public class GiftTreasureTests
     }
 
     [Fact]
+    public void ASkillStonesKeyRewardPaysWhatItMarksClaimed()
+    {
+        Scene.Reset();
+        PlayerData.SetPurchaseKeys(12); // the test's own paid purchase
+        KeyRewardsInterface rewards = KeyRewardsScene();
+        KeyRewards reward = Reward(rewards.group, "KeyReward10", KeyRewards.rewardType.skillStones, 10, 300);
+        KeyRewardsManager.OnKeyRewardInterface(true);
+        reward.ClaimButton();
+        Assert.Equal(300, PlayerData.MyCoins);
+        Assert.Equal(1, TactilePlayerData.GetInt("KeyReward10"));
+    }
+
+    [Fact]
     public void AKeyTargetNotReachedStaysLockedAsDiamondsDoNotCountAsKeys()
     {
         Scene.Reset();
@@ -333,6 +346,19 @@ public class GiftTreasureTests
         Assert.Equal(TreasureData.TreasureStatus.Free, hunt.workStatus);
         Assert.Equal(1, PlayerData.getMissionProgressByType(TaskType.Finish_Xunbao));
         Assert.False(hunt.breakOffWork());
+    }
+
+    [Fact]
+    public void BreakingOffALongOverdueHuntPaysNoMoreThanTheRolledGold()
+    {
+        Scene.Reset();
+        TreasureData hunt = HuntWithServerTime();
+        hunt.petSelect = "PetSlot1";
+        Assert.True(hunt.startWork());
+        int gold = hunt.getCurrentItem(ItemType.Gold);
+        Host.RunSeconds(43200, 60f);
+        Assert.True(hunt.breakOffWork());
+        Assert.Equal(gold, PlayerData.MyCoins);
     }
 
     [Fact]

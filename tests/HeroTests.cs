@@ -319,6 +319,20 @@ public class HeroTests
     }
 
     [Fact]
+    public void AFullPoolHandsOutAnExtraHeroThatReleaseDestroys()
+    {
+        Scene.Reset();
+        Scene.HeroPool();
+        GameObject pooled = ObjectBuffer.InstantiateObject("Warrior");
+        GameObject extra = ObjectBuffer.InstantiateObject("Warrior");
+        ObjectBuffer.DestroyBufferObject(pooled);
+        ObjectBuffer.DestroyBufferObject(extra);
+        Host.RunFrames(1);
+        Assert.True(pooled != null && !pooled.activeSelf && pooled.name == "Warrior");
+        Assert.True(extra == null);
+    }
+
+    [Fact]
     public void TeamLevelIsSavedAtLeastOne()
     {
         Scene.Reset();
