@@ -346,19 +346,13 @@ public class GiftTreasureTests
         Assert.Equal(TreasureData.TreasureStatus.Free, hunt.workStatus);
         Assert.Equal(1, PlayerData.getMissionProgressByType(TaskType.Finish_Xunbao));
         Assert.False(hunt.breakOffWork());
-    }
 
-    [Fact]
-    public void BreakingOffALongOverdueHuntPaysNoMoreThanTheRolledGold()
-    {
-        Scene.Reset();
-        TreasureData hunt = HuntWithServerTime();
-        hunt.petSelect = "PetSlot1";
+        // A hunt broken off long past its six hours pays the rolled gold and no more.
         Assert.True(hunt.startWork());
-        int gold = hunt.getCurrentItem(ItemType.Gold);
+        int overdue = hunt.getCurrentItem(ItemType.Gold);
         Host.RunSeconds(43200, 60f);
         Assert.True(hunt.breakOffWork());
-        Assert.Equal(gold, PlayerData.MyCoins);
+        Assert.Equal(gold / 2 + overdue, PlayerData.MyCoins);
     }
 
     [Fact]
