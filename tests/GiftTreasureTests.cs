@@ -213,19 +213,12 @@ public class GiftTreasureTests
         settings.KeysRewardButton();
         Assert.False(reward.claimButton.activeSelf);
         Assert.Equal(500, PlayerData.MyCoins);
-    }
 
-    [Fact]
-    public void ASkillStonesKeyRewardPaysWhatItMarksClaimed()
-    {
-        Scene.Reset();
-        PlayerData.SetPurchaseKeys(12); // the test's own paid purchase
-        KeyRewardsInterface rewards = KeyRewardsScene();
-        KeyRewards reward = Reward(rewards.group, "KeyReward10", KeyRewards.rewardType.skillStones, 10, 300);
-        KeyRewardsManager.OnKeyRewardInterface(true);
-        reward.ClaimButton();
-        Assert.Equal(300, PlayerData.MyCoins);
-        Assert.Equal(1, TactilePlayerData.GetInt("KeyReward10"));
+        // A skill stones milestone pays what it marks claimed, in the coins skill upgrades cost.
+        KeyRewards stones = Reward(rewards.group, "KeyReward5", KeyRewards.rewardType.skillStones, 5, 300);
+        stones.ClaimButton();
+        Assert.Equal(800, PlayerData.MyCoins);
+        Assert.Equal(1, TactilePlayerData.GetInt("KeyReward5"));
     }
 
     [Fact]
