@@ -48,6 +48,8 @@ public class HttpData : MonoBehaviour {
         FiberCtrl.Pool.Run(TactileRequest.Run(MySettings.Report_Server_Url + "/user/saveUserData.do", param, delegate (WWW www) {
             if (www.error != null)
             {
+                // The request itself shows NetLoadingView's no-network dialog; closing it ends the
+                // session (CloseAutoSave) and goes back to "Start".
                 //SaveDataFail
             }
         }, false, true), false);
