@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 3.1-3.7: the daily sign-in panel, its reminder and the daily missions, on the tables of
+/// The daily sign-in panel, its reminder and the daily missions, on the tables of
 /// Resources/Data and server time from ServerManager's BmobUnity (this machine's clock).
 /// </summary>
 public class DailyTests

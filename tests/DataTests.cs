@@ -8,8 +8,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 3: save store, tables, server time and counters, and the server calls (jobs 2.1-2.5,
-/// 8.3, 10.2, 10.4), on the server stand-in on 127.0.0.1.
+/// Save store, tables, server time and counters, and the server calls, on the server stand-in
+/// on 127.0.0.1.
 /// </summary>
 public class DataTests
 {
@@ -81,7 +81,7 @@ public class DataTests
         Scene.Add<ServerManager>("ServerManager", s => s.gameObject.AddComponent<BmobUnity>());
     }
 
-    // 2.1: every table reads into its manager, rows name each other, sprites come from equip and
+    // Every table reads into its manager, rows name each other, sprites come from equip and
     // monster rows or Images/<key>.
     [Fact]
     public void TablesLoadAndNameEachOther()
@@ -138,7 +138,7 @@ public class DataTests
         Assert.False(TactilePlayerData.HasKey("gone"));
     }
 
-    // 2.2: balances change by add - sub without a floor; labels refresh, icons pop, spending counts.
+    // Balances change by add - sub without a floor; labels refresh, icons pop, spending counts.
     [Fact]
     public void CoinsAndDiamondsChangeAndTheirLabelsFollow()
     {
@@ -160,7 +160,7 @@ public class DataTests
         Assert.Equal(1f, keys.transform.localScale.x, 3);
     }
 
-    // 2.3: each item type goes where it belongs; Strengthen stones stack, other gear one a piece.
+    // Each item type goes where it belongs; Strengthen stones stack, other gear one a piece.
     [Fact]
     public void AddResourceGrantsEachItemType()
     {
@@ -219,7 +219,7 @@ public class DataTests
         Assert.False(DataRead.getInstance().getEquipDataManager().hasMyEquipById(id));
     }
 
-    // 2.4: the start scene logs in with the saved uid, holds the server's copy, saves uid and name,
+    // The start scene logs in with the saved uid, holds the server's copy, saves uid and name,
     // goes home; changes are uploaded a few seconds later until CloseAutoSave.
     [Fact]
     public void StartSceneLogsInAndTheStoreIsSavedToTheServer()
@@ -249,8 +249,8 @@ public class DataTests
         Assert.Equal(uid, PlayerData.getPlayerUid());
     }
 
-    // 2.5 and the failed request's path: no callback, the no-network dialog; closing it goes back to
-    // "Start". ConnectMask gives up after 5 s.
+    // The network wait and the failed request's path: no callback, the no-network dialog; closing it
+    // goes back to "Start". ConnectMask gives up after 5 s.
     [Fact]
     public void FailedRequestShowsTheNoNetworkDialog()
     {
@@ -280,7 +280,7 @@ public class DataTests
         Assert.True(ArenaManager.CanNotConnect);
     }
 
-    // 8.3 and the energy rule: a point grows back every 180 s of server time, up to 100; free up to
+    // The energy rule: a point grows back every 180 s of server time, up to 100; free up to
     // tutorial level 5.
     [Fact]
     public void EnergyGrowsBackUpToTheCap()
@@ -332,7 +332,7 @@ public class DataTests
         Assert.Equal(3, DataRead.getInstance().getOtherDataManager().towerFightCountData.getValue());
     }
 
-    // 10.2: the settings panel sends the typed name; on success it is saved and shown.
+    // The settings panel sends the typed name; on success it is saved and shown.
     [Fact]
     public void RenameSavesAndShowsTheNewName()
     {
@@ -361,7 +361,7 @@ public class DataTests
         Assert.Equal("Hero", settings.inputShow.text);
     }
 
-    // 10.4: team level 5 starts the power reports (saved, then posted every 300 s); Rank shows the
+    // Team level 5 starts the power reports (saved, then posted every 300 s); Rank shows the
     // rows, medals and "我的排名:N".
     [Fact]
     public void TeamLevelFiveReportsPowerAndRankShowsIt()

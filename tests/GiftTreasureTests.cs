@@ -8,8 +8,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 7.1-7.5 (gift screen, gift packages, store entry and not-enough dialog, key rewards,
-/// purchase flags) and 8.1-8.2 (treasure hunt), on the gift, payPackage, payKey and shop tables.
+/// The gift screen, gift packages, store entry and not-enough dialog, key rewards, purchase
+/// flags and the treasure hunt, on the gift, payPackage, payKey and shop tables.
 /// </summary>
 public class GiftTreasureTests
 {
@@ -141,7 +141,7 @@ public class GiftTreasureTests
                 n.goldGroup = Scene.Child(n.group, "Gold", false);
                 n.diamondGroup = Scene.Child(n.group, "Diamond", false);
             });
-            // Every sender of a coin shortage passes Coins (slip 4: Gold = Coins).
+            // Every sender of a coin shortage passes Coins (Gold = Coins).
             Assert.False(PlayerData.isResourceEnough(1, ItemType.Coins));
             Assert.True(dialog.group.activeSelf && dialog.goldGroup.activeSelf);
             Assert.False(dialog.diamondGroup.activeSelf);
@@ -297,7 +297,7 @@ public class GiftTreasureTests
         hunt.petSelect = "PetSlot1";
         Assert.True(hunt.startWork());
 
-        Assert.Single(Object.FindObjectsOfType<Players>()); // the drawn hero stays hidden (slip 3)
+        Assert.Single(Object.FindObjectsOfType<Players>()); // the drawn hero stays hidden
         int gold = hunt.getCurrentItem(ItemType.Gold);
         int diamonds = hunt.getCurrentItem(ItemType.Diamond);
         Assert.InRange(gold, power * 24 + 3 * 24, power * 48 + 3 * 48 - 2);

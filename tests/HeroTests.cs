@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 5.1-5.9: the hero carousel, the character panel, stats, stat points, unlocking heroes,
+/// The hero carousel, the character panel, stats, stat points, unlocking heroes,
 /// team level and combat power, and the skill panel. Default test heroes: str 6, agi 4, mag 2,
 /// sta 5 (hp 50, damage 6-9, crit 2 %, dodge 1 %, power 18).
 /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 using ET = EquipType;
 using static InvertroyManager;
 
-/// <summary>Jobs 4.1-4.9: backpack, equipping by drag, worn slots, equipment guide, upgrade panels.</summary>
+/// <summary>Backpack, equipping by drag, worn slots, equipment guide, upgrade panels.</summary>
 public class InventoryTests
 {
     static Transform root;

@@ -7,7 +7,7 @@ using Xunit;
 using static UnityEngine.Host;
 using static Xunit.Assert;
 
-/// <summary>Start and navigation, battle HUD, victory and chests, tutorial tips, settings (issue 9).</summary>
+/// <summary>Start and navigation, battle HUD, victory and chests, tutorial tips, settings.</summary>
 public class MenuBattleTests
 {
     static void Fresh(int level)

@@ -175,7 +175,7 @@ public class PetsTests : System.IDisposable
         PetsManager.DeletePet(PetSlot3);
         screen.GetPetButton();
         Assert.Equal(new object[] { SmallTipType.NotEnoughPetSlot, ResourceType.Diamonds }, shown);
-        Assert.False(GameObject.Find("Pets")); // slip 13: the models are hidden under the dialog
+        Assert.False(GameObject.Find("Pets")); // the models are hidden under the dialog
         Assert.False(screen.getPet.activeSelf);
 
         PlayerData.SaveDiamonds(1, 0);
@@ -273,7 +273,7 @@ public class PetsTests : System.IDisposable
         PetsManager.GetPet(PetsType.CoinChest, 1);
         PetsManager.OnRefreshData();
         Assert.Equal("LV.01", slot.text_level.text);
-        Assert.True(slot.text_nextLevel.gameObject.activeSelf); // slip 20
+        Assert.True(slot.text_nextLevel.gameObject.activeSelf);
     }
 
     [Fact]
@@ -353,7 +353,7 @@ public class PetsTests : System.IDisposable
 
         PetsManager.OnPetTurn();
         Host.RunSeconds(1.1f);
-        // Star 3, level 1: (10+2)*2 .. (20+2)*2.3 (slip 6: the star was applied twice, 18 .. 36).
+        // Star 3, level 1: (10+2)*2 .. (20+2)*2.3.
         Assert.InRange(1000 - target.hp, 24, 50);
         Assert.Equal(1, turns);
     }
@@ -373,7 +373,7 @@ public class PetsTests : System.IDisposable
         Random.seed = 3; // no crit
         PetsManager.OnPetTurn();
         Host.RunSeconds(1.1f);
-        // Star 3, level 1: heals (8+2)*2 .. (15+2)*2.3 (slip 6: 15 .. 28 with the star applied twice).
+        // Star 3, level 1: heals (8+2)*2 .. (15+2)*2.3.
         Assert.InRange(weak.player.hpMax - weak.player.hp, 50 - 39, 50 - 20);
         Assert.Equal(other.player.hpMax - 10, other.player.hp);
         Assert.Equal(1, turns);
