@@ -60,7 +60,7 @@ public class BoxAni : MonoBehaviour
         DataRead.getInstance().AddResource(item.itemType, item.itemId, item.num);
         if (rewardAnimation)
         {
-            GameObject pop = Instantiate(rewardAnimation.gameObject) as GameObject;
+            GameObject pop = Instantiate(rewardAnimation.gameObject);
             pop.transform.SetParent(transform.parent);
             pop.GetComponent<ChestRewardAnimation>().animationPlay(item, transform.position);
         }

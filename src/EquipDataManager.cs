@@ -44,7 +44,7 @@ public class EquipData : IComparable<EquipData>{
 	}
 	
 	public GameObject getEquipCubeClone(){
-		GameObject clone = GameObject.Instantiate (getEquipCube()) as GameObject;
+		GameObject clone = GameObject.Instantiate (getEquipCube());
 		Equips eqip = clone.GetComponent<Equips> ();
 		eqip.Init ();
 		return clone;

@@ -15,8 +15,7 @@ public class EquipInfoTip : MonoBehaviour {
 
 	void Handle_disableTip (MouseType type)
 	{
-		// Both sides are cast to int, so this compares the underlying enum values.
-		if ((int)type == (int)MouseType.mouseDown) {
+		if (type == MouseType.mouseDown) {
 			gameObject.SetActive(false);
 		}
 	}
