@@ -64,8 +64,7 @@ public class DataRead{
 		TextAsset textAsset = (TextAsset)Resources.Load ("Data/"+fileName);
 		//解码
 		string json = AES.AESDecrypt (textAsset.text);
-		Hashtable hash=JsonConvertor<Hashtable>.Json2Object(json);
-		return hash;
+		return JsonConvertor<Hashtable>.Json2Object(json);
 	}
 	
 	//读取装备数据
@@ -495,8 +494,7 @@ public class MyEquip{
 		if (TactilePlayerData.HasKey (("myEquip_"+id))) {
 			string json = TactilePlayerData.GetString(getKey(id),null);
 			if(json != null && json.Length > 0){
-				MyEquip myEquip = JsonSerializer.HashtableToObject<MyEquip>(MiniJsonExtensions.hashtableFromJson(json));
-				return myEquip;
+				return JsonSerializer.HashtableToObject<MyEquip>(MiniJsonExtensions.hashtableFromJson(json));
 			}
 		}
 		return null;

@@ -83,8 +83,6 @@ public class EquipDataManager{
 			EquipData equipData = new EquipData();
 			Type testType = equipData.GetType();
 			foreach(DictionaryEntry equipDataTemp in ha){
-				string keyTemp = equipDataTemp.Key.ToString();
-				
 				// Each JSON key must match a public field name exactly, or GetField returns null
 				// and loading throws.
 				testType.GetField(equipDataTemp.Key.ToString()).SetValue(equipData, equipDataTemp.Value); 
@@ -136,7 +134,7 @@ public class EquipDataManager{
 		MyEquip resEquip = new MyEquip();
 		// A new GUID gives each owned piece a unique storage key.
 		resEquip.Id = Guid.NewGuid().ToString();
-		EquipData equipData = getEquipDataByModel (modelName);
+		getEquipDataByModel (modelName);
 		resEquip.upExp = 0;
 		resEquip.equipModel = modelName;
 		_myEquipDic [resEquip.Id] = resEquip;

@@ -34,8 +34,7 @@ public class EquipGroupSwitch : MonoBehaviour
     {
         // The key is the character name, then this object's name, then "Star". Example: "Warrior"
         // + "3" + "Star".
-        int star = TactilePlayerData.GetInt(myPlayer.character.ToString() + gameObject.name + "Star");
-        return star;
+        return TactilePlayerData.GetInt(myPlayer.character.ToString() + gameObject.name + "Star");
     }
 
     /// <summary>
