@@ -22,7 +22,7 @@ public class CharacterInfosTip : MonoBehaviour {
 		if (!SlashTools.cancelTutorial) {
 			// Remembered so the pointer can be put back here once the enemy has been inspected.
 			startPos = transform.position;
-			if (Manager.TargetLevel == 1) {
+			if (Manager.TargetLevel == GuideLevel.Level_01) {
 				HelpManager.DisableButtons (buttons);
 			group.SetActive(true);
 			 _player=GameObject.FindGameObjectWithTag("Player");

@@ -14,7 +14,7 @@ public class ChestTip : MonoBehaviour {
 
 	void Handle_showVictroyButtonFinished ()
 	{
-		if (Manager.TargetLevel == 2) {
+		if (Manager.TargetLevel == GuideLevel.Level_02) {
 			if(!SlashTools.cancelTutorial){
 				hand1.SetActive(false);
 				hand2.SetActive(true);
@@ -30,7 +30,7 @@ public class ChestTip : MonoBehaviour {
 	}
 	void Handle_showChestFinished ()
 	{
-		if (Manager.TargetLevel == 2) {
+		if (Manager.TargetLevel == GuideLevel.Level_02) {
 			if(!SlashTools.cancelTutorial){
 				group.SetActive(true);
 				hand1.SetActive(true);

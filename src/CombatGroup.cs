@@ -48,7 +48,7 @@ public class CombatGroup : MonoBehaviour
 			int targetLevel = Manager.TargetLevel;
 			// Slides in from 10 units to the left only from target level 5 on and off the OSX
 			// player; otherwise the panel is hidden.
-			if (targetLevel >= 5 && Application.platform != RuntimePlatform.OSXPlayer) {
+			if (targetLevel >= GuideLevel.Level_05 && Application.platform != RuntimePlatform.OSXPlayer) {
 				// Any running tween on this transform is killed first so two slides never fight
 				// over the position.
 				Holoville.HOTween.HOTween.Kill (this.transform);

@@ -23,7 +23,7 @@ public class DailyRewardGroup : MonoBehaviour
 	{
 		// On start, from target level 6 with server time already known, the panel opens itself if
 		// today's reward is still unclaimed.
-		if (Manager.TargetLevel >= 6 && DataRead.getInstance ().getOtherDataManager ().timeData.isGetSeverTime) {
+		if (Manager.TargetLevel >= GuideLevel.Extra_Module && DataRead.getInstance ().getOtherDataManager ().timeData.isGetSeverTime) {
 			totalSeconds = DataRead.getInstance ().getOtherDataManager ().timeData.getTimeStamp ();
 			DateTime currentTime = SlashTools.UnixTimeStampToDateTime (totalSeconds);
 			DateTime lastTime = GetLastDate ();

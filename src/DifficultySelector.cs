@@ -34,7 +34,7 @@ public class DifficultySelector : MonoBehaviour {
 
     void Handle_openLevel ()
     {
-        if (Manager.TargetLevel > 5)
+        if (Manager.TargetLevel > GuideLevel.Level_05)
         {
             return;
         }

@@ -119,7 +119,7 @@ public class EquipGroupSwitch : MonoBehaviour
             }
             // Slot 5 is shown only for an unlocked player whose target level is above 5.
             // equipSlots must hold at least 6 entries.
-            if (Manager.TargetLevel > 5)
+            if (Manager.TargetLevel > GuideLevel.Level_05)
             {
                 equipSlots[5].gameObject.transform.localScale = Vector3.one;
             }

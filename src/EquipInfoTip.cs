@@ -22,7 +22,7 @@ public class EquipInfoTip : MonoBehaviour {
 
 	void Handle_levelInfo(LevelInfos info){
 		// Both the level being shown and the target level must be 4 or less.
-		if (info.levelID <= 4 && Manager.TargetLevel <= 4) {
+		if (info.levelID <= 4 && Manager.TargetLevel <= GuideLevel.Level_04) {
 			if(!SlashTools.cancelTutorial){
 				transform.FindChild("Group").gameObject.SetActive(true);
 				Hold();

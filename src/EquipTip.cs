@@ -10,7 +10,7 @@ public class EquipTip : MonoBehaviour {
 	public GameObject hand1;
 
 	void Start(){
-		if (Manager.TargetLevel == 2 && !SlashTools.cancelTutorial) {
+		if (Manager.TargetLevel == GuideLevel.Level_02 && !SlashTools.cancelTutorial) {
 			if (HelpManager.HasFinishedEquip == 0) {
 				// The 0.1 s delay lets the UI targets settle before their positions are read.
 				Invoke("DisableButtons",0.1f);
@@ -21,7 +21,7 @@ public class EquipTip : MonoBehaviour {
 			gameObject.SetActive (false);
             // On levels up to 2 the shop, pet, sign and gift entries stay hidden so they cannot
             // pull the player off the tutorial path.
-            if (Manager.TargetLevel <= 2&&!SlashTools.cancelTutorial)
+            if (Manager.TargetLevel <= GuideLevel.Level_02&&!SlashTools.cancelTutorial)
             {
                 TipTargetManager father = TipTargetManager.getTipTargetManager("UICamera");
                 if (father != null)

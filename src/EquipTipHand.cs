@@ -21,7 +21,7 @@ public class EquipTipHand : MonoBehaviour {
 		}else{
             // Checked from the tightest level limit down: level 2 and below hides the most
             // buttons, level 4 only hides strengthen.
-            if (Manager.TargetLevel <= 2 && !SlashTools.cancelTutorial)
+            if (Manager.TargetLevel <= GuideLevel.Level_02 && !SlashTools.cancelTutorial)
             {
                 TipTargetManager father = TipTargetManager.getTipTargetManager("PlayerInfoCamera");
                 if (father)
@@ -32,7 +32,7 @@ public class EquipTipHand : MonoBehaviour {
                     father.SetTargetActive("strengthen", false);
                 }
             }
-            else if (Manager.TargetLevel <= 3 && !SlashTools.cancelTutorial)
+            else if (Manager.TargetLevel <= GuideLevel.Level_03 && !SlashTools.cancelTutorial)
             {
                 TipTargetManager father = TipTargetManager.getTipTargetManager("PlayerInfoCamera");
                 if (father)
@@ -42,7 +42,7 @@ public class EquipTipHand : MonoBehaviour {
                     father.SetTargetActive("strengthen", false);
                 }
             }
-			else if(Manager.TargetLevel <= 4 && !SlashTools.cancelTutorial){
+			else if(Manager.TargetLevel <= GuideLevel.Level_04 && !SlashTools.cancelTutorial){
 				TipTargetManager father = TipTargetManager.getTipTargetManager("PlayerInfoCamera");
 				if (father)
 				{
@@ -83,7 +83,7 @@ public class EquipTipHand : MonoBehaviour {
 	void Update () {
 		// Hides the hand as soon as the equip flag becomes 1 during level 2; this is checked every
 		// frame.
-		if(Manager.TargetLevel == 2 && HelpManager.HasFinishedEquip == 1){
+		if(Manager.TargetLevel == GuideLevel.Level_02 && HelpManager.HasFinishedEquip == 1){
 			gameObject.SetActive(false);
 		}
 	}
