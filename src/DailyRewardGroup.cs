@@ -74,16 +74,16 @@ public class DailyRewardGroup : MonoBehaviour
 			ResetDailyId ();
 		}
 		for (int i = 0; i < rewards.Count; i++) {
-			Transform _transform = rewards [i].FindChild ("getIcon");
+			Transform getIcon = rewards [i].FindChild ("getIcon");
 
 
 
 			// Every reward before the current index gets the claimed mark.
 			if (i < GetDailyId ()) {
-				_transform.gameObject.SetActive (true);
+				getIcon.gameObject.SetActive (true);
 			} else {
 
-				_transform.gameObject.SetActive (false);
+				getIcon.gameObject.SetActive (false);
 
 			}
 		}
@@ -101,8 +101,8 @@ public class DailyRewardGroup : MonoBehaviour
 
 	public void SpawnGetIcon (Transform target)
 	{
-		Transform _transform = target.FindChild ("getIcon");
-		_transform.gameObject.SetActive (true);
+		Transform getIcon = target.FindChild ("getIcon");
+		getIcon.gameObject.SetActive (true);
 	}
 	public void RewardButton ()
 	{

@@ -256,11 +256,11 @@ public class DataRead{
 		if (_spriteDict.ContainsKey (key)) {
 			return _spriteDict [key];
 		} else {
-			GameObject temp = Resources.Load<GameObject> ("Images/" + key);
-			if (temp != null) {
+			GameObject prefab = Resources.Load<GameObject> ("Images/" + key);
+			if (prefab != null) {
 				// Only found sprites are cached, so a missing key is looked up in Resources again
 				// on every call.
-				_spriteDict.Add (key, temp.GetComponent<SpriteRenderer> ().sprite);
+				_spriteDict.Add (key, prefab.GetComponent<SpriteRenderer> ().sprite);
 				return _spriteDict [key];
 			}
 		}

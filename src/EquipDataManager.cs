@@ -81,11 +81,11 @@ public class EquipDataManager{
 		foreach (DictionaryEntry de in data){
 			Hashtable ha = ObjectConvertor<object>.Object2Hashtable(de.Value);
 			EquipData equipData = new EquipData();
-			Type testType = equipData.GetType();
+			Type equipDataType = equipData.GetType();
 			foreach(DictionaryEntry equipDataTemp in ha){
 				// Each JSON key must match a public field name exactly, or GetField returns null
 				// and loading throws.
-				testType.GetField(equipDataTemp.Key.ToString()).SetValue(equipData, equipDataTemp.Value); 
+				equipDataType.GetField(equipDataTemp.Key.ToString()).SetValue(equipData, equipDataTemp.Value); 
 			}
 			_idMap[equipData.id] = equipData;
 			_modelMap[equipData.model] = equipData;
@@ -192,12 +192,12 @@ public class EquipDataManager{
 			_myEquipList = JsonConvertor<string>.Json2ObjectGroup(json);
 			
 			for(int i = 0 ,len = _myEquipList.Count;i < len;i++){
-				string idTemp = _myEquipList[i];
-				MyEquip tempObj = MyEquip.getMyEquipData(idTemp);
+				string equipId = _myEquipList[i];
+				MyEquip myEquip = MyEquip.getMyEquipData(equipId);
 				// Ids whose piece data is missing stay in the list but are not in the dictionary,
 				// so getMyEquip returns null for them.
-				if(tempObj != null){
-					_myEquipDic[idTemp] = tempObj;
+				if(myEquip != null){
+					_myEquipDic[equipId] = myEquip;
 				}
 			}
 		}

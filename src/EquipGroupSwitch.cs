@@ -43,10 +43,10 @@ public class EquipGroupSwitch : MonoBehaviour
     void Handle_select()
     {
         string equipId = InvertroyManager.selectSlot.sprite.name;
-        GameObject preParent = DataRead.getInstance().getEquipDataManager().getEquipDataByModel(equipId).getEquipCube();
-        if (preParent)
+        GameObject equipCube = DataRead.getInstance().getEquipDataManager().getEquipDataByModel(equipId).getEquipCube();
+        if (equipCube)
         {
-            Equips equips = preParent.GetComponent<Equips>();
+            Equips equips = equipCube.GetComponent<Equips>();
             // Each slot object's name must parse as an integer index, or Convert.ToInt32 throws.
             foreach (Image item in equipSlots)
 		    {

@@ -59,7 +59,7 @@ public class EquipGuide : MonoBehaviour {
 
         PassData passData = DataRead.getInstance().getPassDataManager().getEquipIdDropPass(equipData.id);
 
-        List<Characters> list= equipData.getEquips().classType;
+        List<Characters> classTypes= equipData.getEquips().classType;
 
 		// Stored for OpenReceivePanel, which opens this drop level.
 		levelId = passData.levelID;
@@ -67,7 +67,7 @@ public class EquipGuide : MonoBehaviour {
         // Each class name is appended after a space, so the text starts with a space, for example
         // " 战士 法师".
         string jobs = string.Empty;
-        foreach (Characters item in list)
+        foreach (Characters item in classTypes)
         {
             if(item == Characters.Warrior){
                 jobs += " 战士";

@@ -33,9 +33,9 @@ public class EquipShopButton : MonoBehaviour
         {
             if (lastLevel.infos.IsClear())
             {
-                Color cc = Color.white;
-                cc.a = 1;
-                GetComponent<Image>().color = cc;
+                Color color = Color.white;
+                color.a = 1;
+                GetComponent<Image>().color = color;
                 glow.gameObject.SetActive(true);
                 glow.transform.localScale = Vector3.one * 1.2f;
                 HOTween.Kill(glow);
@@ -45,9 +45,9 @@ public class EquipShopButton : MonoBehaviour
             }
             else
             {
-                Color c = Color.white;
-                c.a = .5f;
-                GetComponent<Image>().color = c;
+                Color color = Color.white;
+                color.a = .5f;
+                GetComponent<Image>().color = color;
                 glow.gameObject.SetActive(false);
                 if (!SlashTools.cancelTutorial)
                 {
