@@ -101,13 +101,13 @@ public class CoinChest : Pets
         // at or below SwitchGroup.
         Vector3 randomPos = new Vector3(randomSphere.x * 2, Mathf.Abs(randomSphere.y), Mathf.Abs(randomSphere.y * 0.01f));
 
-        GameObject coins = Resources.Load<GameObject>("Items/Coin");
+        GameObject prefab = Resources.Load<GameObject>("Items/Coin");
         if (isBag)
         {
-            coins = Resources.Load<GameObject>("Items/CoinBag");
+            prefab = Resources.Load<GameObject>("Items/CoinBag");
         }
 
-        GameObject coin = Instantiate(coins, transform.FindChild("SwitchGroup").position - randomPos, Quaternion.identity) as GameObject;
+        GameObject coin = Instantiate(prefab, transform.FindChild("SwitchGroup").position - randomPos, Quaternion.identity) as GameObject;
 
         // Parented to the chest's parent, not the chest, so coins are not moved with the chest.
         coin.transform.SetParent(transform.parent);
