@@ -51,7 +51,7 @@ public class KeyRewards : MonoBehaviour {
 			if (count >= targetKeys) {
 				count = targetKeys;
 			}
-			slider.fillAmount = (float)count / (float)targetKeys;
+			slider.fillAmount = (float)count / targetKeys;
 			sliderText.text = count.ToString () + "/" + targetKeys.ToString ();
 	}
 
