@@ -70,7 +70,7 @@ public class GiftManager : MonoBehaviour {
     /// </summary>
     private bool showTips(GameObject tips,GiftId giftId)
     {
-        bool canReceive = false;
+        bool canReceive;
         switch (giftId)
         {
             case GiftId.FirstRecharge:
