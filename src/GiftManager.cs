@@ -165,13 +165,13 @@ public class GiftManager : MonoBehaviour {
 
         }
 
-        GiftContent abc = giftContents[index];
+        GiftContent selected = giftContents[index];
 
-        abc.content.SetActive(true);
-        abc.unselectButton.SetActive(false);
-        abc.selectButton.SetActive(true);
+        selected.content.SetActive(true);
+        selected.unselectButton.SetActive(false);
+        selected.selectButton.SetActive(true);
 
-        title.text = abc.name;
+        title.text = selected.name;
         curSelect = index;
     }
 
@@ -254,13 +254,13 @@ public class GiftManager : MonoBehaviour {
     /// <summary>
     /// Refreshes tip markers only for the gift ids listed in the event.
     /// </summary>
-    public void checkGiftTipsHanlder(List<GiftId> giftId)
+    public void checkGiftTipsHanlder(List<GiftId> giftIds)
     {
         foreach (var item in giftContents)
         {
-            foreach (var i in giftId)
+            foreach (var id in giftIds)
             {
-                if(item.giftId == i)
+                if(item.giftId == id)
                 {
                     showTips(item.tips, item.giftId);
                 }
@@ -274,11 +274,11 @@ public class GiftManager : MonoBehaviour {
     public void setTabAndPostion(int index,int y)
     {
         selectGiftContent(index);
-        GiftContent abc = giftContents[curSelect];
+        GiftContent selected = giftContents[curSelect];
         //设置内容
         if(index==4||index == 3)
         {
-            abc.scrollContent.anchoredPosition = new Vector2(abc.scrollContent.anchoredPosition.x, y);
+            selected.scrollContent.anchoredPosition = new Vector2(selected.scrollContent.anchoredPosition.x, y);
         }
             
     }
