@@ -41,8 +41,7 @@ public class ItemData
 
     public string toJsonStr()
     {
-        string str = JsonSerializer.ObjectToHashtable(this).toJson();
-        return str;
+        return JsonSerializer.ObjectToHashtable(this).toJson();
     }
 
     public string getKey()
