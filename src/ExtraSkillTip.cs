@@ -11,7 +11,7 @@ public class ExtraSkillTip : MonoBehaviour {
 	public GameObject targetPlayer;
 
 	void Start () {
-		if (Manager.TargetLevel == 4) {
+		if (Manager.TargetLevel == GuideLevel.Level_04) {
 			if(!SlashTools.cancelTutorial){
 				StartCoroutine(SkillTip());
 			}

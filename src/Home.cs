@@ -37,7 +37,7 @@ public class Home : MonoBehaviour {
 			// Coming back from a level, unless heading to camp, or on level 1 with the tutorial
 			// still on, opens the level map; otherwise the camp screen opens and the camp flag is
 			// cleared.
-			if ((LoadingManager.fromLevel == "Level" && !Manager.isToCamp) || ((Manager.TargetLevel == 1 && !SlashTools.cancelTutorial))) {
+			if ((LoadingManager.fromLevel == "Level" && !Manager.isToCamp) || ((Manager.TargetLevel == GuideLevel.Level_01 && !SlashTools.cancelTutorial))) {
 				UIController.Instance.showLevelCamera();
 				UIController.Instance.showTipCamera();
 			}else {

@@ -11,7 +11,7 @@ public class LevelUpTip : MonoBehaviour {
 
 	public GameObject group;
 	void Start(){
-		if (Manager.TargetLevel == 4 && !SlashTools.cancelTutorial) {
+		if (Manager.TargetLevel == GuideLevel.Level_04 && !SlashTools.cancelTutorial) {
 			if (HelpManager.HasFinishedLevelUp == 0) {
 				Invoke ("DisableButtons", 0.1f);
 			}
@@ -21,7 +21,7 @@ public class LevelUpTip : MonoBehaviour {
 			}
 		} else {
 			gameObject.SetActive (false);
-            if (Manager.TargetLevel <= 4&&!SlashTools.cancelTutorial)
+            if (Manager.TargetLevel <= GuideLevel.Level_04&&!SlashTools.cancelTutorial)
             {
                 TipTargetManager father = TipTargetManager.getTipTargetManager("UICamera");
                 if (father != null)
