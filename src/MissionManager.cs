@@ -72,8 +72,8 @@ public class MissionManager : MonoBehaviour {
 			
 			// These hold the stored status and progress, or their freshly reset values when a new
 			// day was detected.
-			int status = 0;
-			int progress = 0;
+			int status;
+			int progress;
 			
 			//更新这个类型的进度
 			if(isRefresh){
