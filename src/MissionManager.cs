@@ -181,9 +181,9 @@ public class MissionManager : MonoBehaviour {
 		
 		//状态验证
 		int status = PlayerData.getMissionStatusByType(missionInfo.type);
-		// Status 1 is taken to mean the reward can be collected; any other status, including an
-		// already collected one, pays nothing.
-		if(status != 1){
+		// Only a claimable mission pays; any other status, including an already collected one,
+		// pays nothing.
+		if(status != (int)TaskStatus.CanReceive){
 			return;
 		}
 		
@@ -252,9 +252,9 @@ public class MissionManager : MonoBehaviour {
 	public static void addMissionProgress(TaskType type,int value = 1){
 		//判断当前是否触发
 		int status = PlayerData.getMissionStatusByType(type);
-		// Progress only builds while a mission is in status 2; claimable or collected missions
-		// ignore further events.
-		if(status != 2){
+		// Progress only builds while a mission is still in progress (CantReceive); claimable or
+		// collected missions ignore further events.
+		if(status != (int)TaskStatus.CantReceive){
 			//只处理等于2的情况
 			return;
 		}
