@@ -215,7 +215,7 @@ public class InvertroyManager : MonoBehaviour
 														// "Slot" marks an empty slot; any other id is the
 														// previously worn item, which goes back to the
 														// backpack.
-														if (_newEquipId != "Slot") {
+														if (_newEquipId != MySettings.emptyGridName) {
 																DataRead.getInstance ().getBackpackManager ().putIn (_newEquipId, -1, 1, ItemType.Equip); //放回背包
 														}
 
@@ -250,7 +250,7 @@ public class InvertroyManager : MonoBehaviour
 								}
 								// Opening the upgrade screen is delayed by 0.1 s through Invoke,
 								// so the method name must stay in step with Settings.
-								if (DataRead.getInstance ().getUpEquipDataManager ().needUpEquipId != "Slot") {
+								if (DataRead.getInstance ().getUpEquipDataManager ().needUpEquipId != MySettings.emptyGridName) {
 										UnityEngine.Object.FindObjectOfType<Settings> ().Invoke ("UpEquipButton", 0.1f);
 										return;
 								}
@@ -268,7 +268,7 @@ public class InvertroyManager : MonoBehaviour
 												int upSlotIndex = DataRead.getInstance ().getUpEquipDataManager ().getSoltIndex (targetIndex);
 												string oldEquipId = DataRead.getInstance ().getUpEquipDataManager ().getUpSoltsValue (upSlotIndex);
 												DataRead.getInstance ().getUpEquipDataManager ().setUpSoltsValue (upSlotIndex, invertroySlot.back.key);
-												if (oldEquipId != "Slot") {
+												if (oldEquipId != MySettings.emptyGridName) {
 														DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip);
 												}
 
@@ -281,8 +281,8 @@ public class InvertroyManager : MonoBehaviour
 										// pull out
 										int upSlotIndex = DataRead.getInstance ().getUpEquipDataManager ().getSoltIndex (selectIndex);
 										string oldEquipId = DataRead.getInstance ().getUpEquipDataManager ().getUpSoltsValue (upSlotIndex);
-										DataRead.getInstance ().getUpEquipDataManager ().setUpSoltsValue (upSlotIndex, "Slot");
-										if (oldEquipId != "Slot") {
+										DataRead.getInstance ().getUpEquipDataManager ().setUpSoltsValue (upSlotIndex, MySettings.emptyGridName);
+										if (oldEquipId != MySettings.emptyGridName) {
 												DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip);
 										}
 										// step 2: up equips
