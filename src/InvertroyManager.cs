@@ -211,12 +211,12 @@ public class InvertroyManager : MonoBehaviour
 														DataRead.getInstance ().getBackpackManager ().takeOut (myEquip.Id, 1); // 从背包中取出
 
 														// if had equip take out first
-														string _newEquipId = DataRead.getInstance ().getPlayerEquipManager ().putInEquip (character, myEquip.Id, type);
+														string oldEquipId = DataRead.getInstance ().getPlayerEquipManager ().putInEquip (character, myEquip.Id, type);
 														// "Slot" marks an empty slot; any other id is the
 														// previously worn item, which goes back to the
 														// backpack.
-														if (_newEquipId != MySettings.emptyGridName) {
-																DataRead.getInstance ().getBackpackManager ().putIn (_newEquipId, -1, 1, ItemType.Equip); //放回背包
+														if (oldEquipId != MySettings.emptyGridName) {
+																DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip); //放回背包
 														}
 
 														changePlayerEquip (targetIndex);
