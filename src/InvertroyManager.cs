@@ -272,7 +272,6 @@ public class InvertroyManager : MonoBehaviour
 														DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip);
 												}
 
-												// step 2: up equips
 												UnityEngine.Object.FindObjectOfType<UpEquip> ().upSolt ();
 												targetSlot.GetComponentInParent<UpgradeSlot> ().upSlot ();
 												creator.allSlotsRefrash ();
@@ -285,7 +284,6 @@ public class InvertroyManager : MonoBehaviour
 										if (oldEquipId != MySettings.emptyGridName) {
 												DataRead.getInstance ().getBackpackManager ().putIn (oldEquipId, -1, 1, ItemType.Equip);
 										}
-										// step 2: up equips
 										UnityEngine.Object.FindObjectOfType<UpEquip> ().upSolt ();
 										selectSlot.GetComponentInParent<UpgradeSlot> ().upSlot ();
 										creator.allSlotsRefrash ();
