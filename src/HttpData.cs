@@ -29,12 +29,12 @@ public class HttpData : MonoBehaviour {
             if (www.error == null)
             {
                 string json = SlashTools.GetWWWContent(www);
-                Hashtable hasTable = MiniJSON.jsonDecode(json) as Hashtable;
+                Hashtable table = MiniJSON.jsonDecode(json) as Hashtable;
                 // The callback runs only when the request has no error; on error nothing is called
                 // back.
-                TactilePlayerData.initPlayerData((string)hasTable["metadata"]);
-                PlayerData.user.uid = (string)hasTable["uid"];
-                PlayerData.user.name = (string)hasTable["n"];
+                TactilePlayerData.initPlayerData((string)table["metadata"]);
+                PlayerData.user.uid = (string)table["uid"];
+                PlayerData.user.name = (string)table["n"];
                 PlayerData.setPlayerUid(PlayerData.user.uid);
                 PlayerData.setPlayerName(PlayerData.user.name);
                 callback();
