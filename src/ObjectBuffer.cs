@@ -27,14 +27,14 @@ public class Buffer
 
     GameObject createCurIndex()
     {
-        GameObject obj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.SetActive(false);
         return obj;
     }
 
     public GameObject GetCloneObject()
     {
-        GameObject obj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.name = prefab.name;
         return obj;
     }     
@@ -80,7 +80,7 @@ public class Buffer
         // objects with this name instead of deactivating them.
         if (obj.activeSelf)
         {
-            obj = GameObject.Instantiate(prefab) as GameObject;
+            obj = GameObject.Instantiate(prefab);
             obj.SetActive(false);
             obj.name = "CanDestroy";
             return obj;

@@ -176,7 +176,7 @@ public class TreasureData
             bool hasPetItem = false;
             if (petSelect != "-1")
             {
-                PetSlotType proType = (PetSlotType)(int)System.Enum.Parse(typeof(PetSlotType), petSelect);
+                PetSlotType proType = (PetSlotType)System.Enum.Parse(typeof(PetSlotType), petSelect);
                 int petLevel = PetsManager.GetSlotLevel(proType);
                 int gold = UnityEngine.Random.Range(petLevel * 24, petLevel * 48);
                 addCurrentItem(ItemType.Gold, 0, gold);
@@ -220,7 +220,7 @@ public class TreasureData
 
             if (petSelect2 != "-1")
             {
-                PetSlotType proType = (PetSlotType)(int)System.Enum.Parse(typeof(PetSlotType), petSelect2);
+                PetSlotType proType = (PetSlotType)System.Enum.Parse(typeof(PetSlotType), petSelect2);
                 int petLevel = PetsManager.GetSlotLevel(proType);
                 int gold = UnityEngine.Random.Range(petLevel * 24, petLevel * 48);
                 addCurrentItem(ItemType.Gold, 0, gold);

@@ -79,7 +79,7 @@ public class PetCreator : MonoBehaviour {
         {
             string petName = PetsManager.GetTargetPet().ToString();
 
-            GameObject go = GameObject.Instantiate(DataRead.getInstance().getGameObj("Pets/" + petName)) as GameObject;
+            GameObject go = GameObject.Instantiate(DataRead.getInstance().getGameObj("Pets/" + petName));
             go.transform.position = transform.position;
 
             Pets pet = go.GetComponent<Pets>();

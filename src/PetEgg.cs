@@ -141,7 +141,7 @@ public class PetEgg : MonoBehaviour {
         star = GetTargetStar();
         GameObject go = DataRead.getInstance().getGameObj("Pets/" + ((PetsType)rand).ToString());
 
-        GameObject myP = GameObject.Instantiate(go) as GameObject;
+        GameObject myP = GameObject.Instantiate(go);
         Pets pet = myP.GetComponent<Pets>();
 
         pet.SetPetStar((PetStarType)star);

@@ -217,8 +217,8 @@ public class PetSlot : MonoBehaviour
             }
         }
 
-        coinCount = (int)((float)coinCount * 0.6f);
-        diamondCount = (int)((float)diamondCount * 0.6f);
+        coinCount = (int)(coinCount * 0.6f);
+        diamondCount = (int)(diamondCount * 0.6f);
 
         // Uses the first argument of the save call, which the upgrade path leaves at 0 when it
         // spends.
