@@ -83,9 +83,9 @@ public class PassDataManager
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
                 string key = entry.Key.ToString();
-                if (entry.Key.ToString() != "floorSet")
+                if (key != "floorSet")
                 {
-                    type.GetField(entry.Key.ToString()).SetValue(passData, entry.Value);
+                    type.GetField(key).SetValue(passData, entry.Value);
                 }
                 else
                 {

@@ -24,7 +24,7 @@ public class PayKeyDataManager
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
                 string key = entry.Key.ToString();
-                type.GetField(entry.Key.ToString()).SetValue(payKeyData, entry.Value);
+                type.GetField(key).SetValue(payKeyData, entry.Value);
             }
 
             _payKeyDic[payKeyData.payId] = payKeyData;
