@@ -139,7 +139,7 @@ public class PetEgg : MonoBehaviour {
         int rand = UnityEngine.Random.Range(1, myPetList.Length + 1);
         petType = (PetsType)rand;
         star = GetTargetStar();
-        GameObject go = DataRead.getInstance().getGameObj("Pets/" + ((PetsType)rand).ToString());
+        GameObject go = DataRead.getInstance().getGameObj("Pets/" + petType.ToString());
 
         GameObject myP = GameObject.Instantiate(go);
         Pets pet = myP.GetComponent<Pets>();

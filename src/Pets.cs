@@ -120,8 +120,7 @@ public class Pets : MonoBehaviour
     public bool IsCrit()
     {
         // About a 10% crit chance.
-        bool isCrit = Random.Range(0f, 100f) <= 10f ? true : false;
-        return isCrit;
+        return Random.Range(0f, 100f) <= 10f ? true : false;
     }
 
 

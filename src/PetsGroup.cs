@@ -84,7 +84,6 @@ public class PetsGroup : MonoBehaviour {
         {
             group.SetActive(false);
             StartCoroutine(SlashTools.BackGroundSwitch(shopBackGround, 0f));
-            PetSlot[] petSlots = GetComponentsInChildren<PetSlot>();
         }
     }
 

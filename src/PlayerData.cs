@@ -130,8 +130,7 @@ public class PlayerData : MonoBehaviour{
     /// <returns></returns>
     public static int GetMyEnergy()
     {
-        int result = DataRead.getInstance().getOtherDataManager().EnergyUpData.getValue();
-        return result;
+        return DataRead.getInstance().getOtherDataManager().EnergyUpData.getValue();
     }
 
     public static void SetMyEnergy(int adj, int sdj)
@@ -211,8 +210,7 @@ public class PlayerData : MonoBehaviour{
     {
         // Price grows with upgrades already bought: 20 for the first, 40 for the second, 60 for
         // the third.
-        var result = ((TactilePlayerData.GetInt("PotionMaximumLevel") + 1)*20);
-        return result;
+        return ((TactilePlayerData.GetInt("PotionMaximumLevel") + 1)*20);
             
     }
     public static int MaxPotionMaximum()
