@@ -83,13 +83,13 @@ public class MyPlayerSettings : MonoBehaviour {
 	public void CharacterButton (bool isTest)
 	{
 		// During each tutorial step, leaving the panel is refused until that step's goal is met.
-		if(Manager.TargetLevel == 2 && HelpManager.HasFinishedEquip == 0)
+		if(Manager.TargetLevel == GuideLevel.Level_02 && HelpManager.HasFinishedEquip == 0)
 			return;
-		if(Manager.TargetLevel == 3 && !HelpManager.HasFinishedSkillStoneTip())
+		if(Manager.TargetLevel == GuideLevel.Level_03 && !HelpManager.HasFinishedSkillStoneTip())
 			return;
-		if(Manager.TargetLevel == 4 && HelpManager.HasFinishedLevelUp == 0)
+		if(Manager.TargetLevel == GuideLevel.Level_04 && HelpManager.HasFinishedLevelUp == 0)
 			return;
-		if(Manager.TargetLevel == 5 && HelpManager.HasUnlockPlayer == 0)
+		if(Manager.TargetLevel == GuideLevel.Level_05 && HelpManager.HasUnlockPlayer == 0)
 			return;
 		
 		
@@ -106,7 +106,7 @@ public class MyPlayerSettings : MonoBehaviour {
 	public void InfoButton(){
 		// Info is blocked in tutorial steps 2, 3 and 5; skill and equip below each allow only
 		// their own step.
-		if(Manager.TargetLevel == 2 || Manager.TargetLevel == 3 || Manager.TargetLevel == 5)
+		if(Manager.TargetLevel == GuideLevel.Level_02 || Manager.TargetLevel == GuideLevel.Level_03 || Manager.TargetLevel == GuideLevel.Level_05)
 			return;
 		
 		
@@ -121,7 +121,7 @@ public class MyPlayerSettings : MonoBehaviour {
 	}
 	
 	public void SkillButton(){
-		if(Manager.TargetLevel == 2 || Manager.TargetLevel == 4 || Manager.TargetLevel == 5)
+		if(Manager.TargetLevel == GuideLevel.Level_02 || Manager.TargetLevel == GuideLevel.Level_04 || Manager.TargetLevel == GuideLevel.Level_05)
 			return;
 		
 		characterInfo.SetActive(false);
@@ -135,7 +135,7 @@ public class MyPlayerSettings : MonoBehaviour {
 	}
 	
 	public void EquipButton(){
-		if(Manager.TargetLevel == 3 || Manager.TargetLevel == 4 || Manager.TargetLevel == 5)
+		if(Manager.TargetLevel == GuideLevel.Level_03 || Manager.TargetLevel == GuideLevel.Level_04 || Manager.TargetLevel == GuideLevel.Level_05)
 			return;
 		
 		
