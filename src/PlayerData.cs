@@ -415,9 +415,8 @@ public class PlayerData : MonoBehaviour{
 
 
     public static int getMissionStatusByType(TaskType type) {
-        // Status defaults to 2 for a mission type never saved; the TaskStatus value that means is
-        // not shown here.
-        return TactilePlayerData.GetInt("mission_" + type.ToString(), 2);
+        // A mission type never saved reads as CantReceive.
+        return TactilePlayerData.GetInt("mission_" + type.ToString(), (int)TaskStatus.CantReceive);
     }
     public static int setMissionStatusByType(TaskType type,TaskStatus status) {
         TactilePlayerData.SetInt("mission_" + type.ToString(), (int)status);
