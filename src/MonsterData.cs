@@ -18,10 +18,10 @@ public class MonsterData
     {
         if (_iconSprite == null)
         {
-            GameObject temp = Resources.Load<GameObject>("Images/" + icon);
-            if (temp != null)
+            GameObject prefab = Resources.Load<GameObject>("Images/" + icon);
+            if (prefab != null)
             {
-                _iconSprite = temp.GetComponent<SpriteRenderer>().sprite;
+                _iconSprite = prefab.GetComponent<SpriteRenderer>().sprite;
             }
         }
         return _iconSprite;

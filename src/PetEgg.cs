@@ -139,20 +139,20 @@ public class PetEgg : MonoBehaviour {
         int rand = UnityEngine.Random.Range(1, myPetList.Length + 1);
         petType = (PetsType)rand;
         star = GetTargetStar();
-        GameObject go = DataRead.getInstance().getGameObj("Pets/" + petType.ToString());
+        GameObject prefab = DataRead.getInstance().getGameObj("Pets/" + petType.ToString());
 
-        GameObject myP = GameObject.Instantiate(go);
-        Pets pet = myP.GetComponent<Pets>();
+        GameObject newPet = GameObject.Instantiate(prefab);
+        Pets pet = newPet.GetComponent<Pets>();
 
         pet.SetPetStar((PetStarType)star);
 
-        myP.transform.SetParent(showPet);
+        newPet.transform.SetParent(showPet);
 
-        myP.transform.localPosition = Vector3.zero;
+        newPet.transform.localPosition = Vector3.zero;
 
         getPetButton.SetActive(true);
 
-        myPet = myP;
+        myPet = newPet;
     }
 
     int GetTargetStar()

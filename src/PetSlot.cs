@@ -104,8 +104,8 @@ public class PetSlot : MonoBehaviour
             // Only spawns a model if none exists, so repeated refreshes reuse the same instance.
             if (myPet == null)
             {
-                GameObject temp = Resources.Load<GameObject>("Pets/" + petType.ToString());
-                GameObject go = Instantiate(temp);
+                GameObject prefab = Resources.Load<GameObject>("Pets/" + petType.ToString());
+                GameObject go = Instantiate(prefab);
                 // The model goes under the scene object named "Pets", which PetsGroup hides and
                 // shows as a whole.
                 go.transform.SetParent(GameObject.Find("Pets").transform);
