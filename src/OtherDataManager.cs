@@ -166,11 +166,11 @@ public class TreasureData
                 int pgold = UnityEngine.Random.Range(pcombatPower * 24, pcombatPower * 48);
                 addCurrentItem(ItemType.Gold, 0, pgold);
 
-                int pDiamond = p.player.lv;
+                int playerLevel = p.player.lv;
                 // With level 1 the range is (0, 0), which returns 0. With level 10 the result is 0
                 // to 4 diamonds.
-                int iDiamond = UnityEngine.Random.Range(0, pDiamond / 2);
-                addCurrentItem(ItemType.Diamond, 0, iDiamond);
+                int diamond = UnityEngine.Random.Range(0, playerLevel / 2);
+                addCurrentItem(ItemType.Diamond, 0, diamond);
             }
 
             bool hasPetItem = false;
@@ -187,11 +187,11 @@ public class TreasureData
                 {
                     proGetRandom = UnityEngine.Random.Range(0, 100);
                     int[] ids;
-                    bool isEquip = true;
+                    bool isPotion = true;
                     if (proGetRandom > 50)
                     {
                         ids = DataRead.getInstance().getEquipDataManager().getEquipTypeIdList(EquipType.Strengthen);
-                        isEquip = false;
+                        isPotion = false;
                     }
                     else
                     {
@@ -204,9 +204,7 @@ public class TreasureData
                     // The upper bound is excluded, so pet level 5 gives 1 to 4 items. With pet
                     // level 1 the range (1, 1) returns 1.
                     int itemNum = UnityEngine.Random.Range(1, petLevel);
-                    // isEquip is false on the Strengthen branch, so this branch adds an Equip
-                    // item.
-                    if (!isEquip)
+                    if (!isPotion)
                     {
                         addCurrentItem(ItemType.Equip, itemId, itemNum);
                     }
@@ -233,11 +231,11 @@ public class TreasureData
                     {
                         proGetRandom = UnityEngine.Random.Range(0, 100);
                         int[] ids;
-                        bool isEquip = true;
+                        bool isPotion = true;
                         if (proGetRandom > 50)
                         {
                             ids = DataRead.getInstance().getEquipDataManager().getEquipTypeIdList(EquipType.Strengthen);
-                            isEquip = false;
+                            isPotion = false;
                         }
                         else
                         {
@@ -248,7 +246,7 @@ public class TreasureData
                         int index = UnityEngine.Random.Range(0, len);
                         int itemId = ids[index];
                         int itemNum = UnityEngine.Random.Range(1, petLevel);
-                        if (!isEquip)
+                        if (!isPotion)
                         {
                             addCurrentItem(ItemType.Equip, itemId, itemNum);
                         }
