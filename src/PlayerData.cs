@@ -45,10 +45,10 @@ public class PlayerData : MonoBehaviour{
     /// </summary>
     public static void SaveCoins(int adj,int sdj ,GoldCost action = GoldCost.UNKNOWN,string param = null)
     {
-        int tmp = MyCoins;
-        tmp = tmp + adj;
-        tmp = tmp - sdj;
-        TactilePlayerData.SetInt("coins", tmp);
+        int coins = MyCoins;
+        coins = coins + adj;
+        coins = coins - sdj;
+        TactilePlayerData.SetInt("coins", coins);
         // Refresh and purchase listeners run after the write so they read the new balance.
         MenuManager.OnRefreshCount();
         OnPurchase(PurchaseType.Coins);
@@ -73,10 +73,10 @@ public class PlayerData : MonoBehaviour{
     public static void SaveDiamonds(int adj, int sdj, DiamondCost action = DiamondCost.UNKNOWN, string param = null)
     {
  
-        int tmp = MyDiamonds;
-        tmp = tmp + adj;
-        tmp = tmp - sdj;
-        TactilePlayerData.SetInt("MyDiamonds", tmp);
+        int diamonds = MyDiamonds;
+        diamonds = diamonds + adj;
+        diamonds = diamonds - sdj;
+        TactilePlayerData.SetInt("MyDiamonds", diamonds);
         MenuManager.OnRefreshCount();
         // Diamond changes raise the Keys purchase event, not a Diamonds one; listeners must match
         // on that.
@@ -314,13 +314,13 @@ public class PlayerData : MonoBehaviour{
     }
     public static void SetArenaPoints(int adj, int sdj)
     {
-        int tmp = GetArenaPoints();
-        tmp = tmp + adj;
-        tmp = tmp - sdj;
+        int points = GetArenaPoints();
+        points = points + adj;
+        points = points - sdj;
 		if (TactilePlayerData.HasKey("ArenaPoints")){
-			TactilePlayerData.SetInt("ArenaPoints", tmp);
+			TactilePlayerData.SetInt("ArenaPoints", points);
 		}else{
-			ES2.Save<int>(tmp, GetSavePath("MyArenaPoints"));
+			ES2.Save<int>(points, GetSavePath("MyArenaPoints"));
 		}
     }
 
@@ -354,10 +354,10 @@ public class PlayerData : MonoBehaviour{
     }
     public static bool HasCoolTimeFinished(int serverTime, string name)
     {
-        int tmp = serverTime - GetChallengeCoolTime(name);
+        int elapsed = serverTime - GetChallengeCoolTime(name);
         // Cooldown is one day in seconds (86400) counted from the stored start time, both in the
         // same units as serverTime.
-        if (tmp >= 3600 * 24)
+        if (elapsed >= 3600 * 24)
         {
             return true;
         }
@@ -497,8 +497,8 @@ public class PlayerData : MonoBehaviour{
     {
         // With no saved login the fallback date parses to a fixed past day, which always counts as
         // an earlier day than now.
-        string[] tmp = TactilePlayerData.GetString("loginTime", "1970-11-11").Split('-');
-        return new System.DateTime(int.Parse(tmp[0]), int.Parse(tmp[1]), int.Parse(tmp[2]));
+        string[] parts = TactilePlayerData.GetString("loginTime", "1970-11-11").Split('-');
+        return new System.DateTime(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]));
     }
 
 
@@ -511,10 +511,10 @@ public class PlayerData : MonoBehaviour{
 
     public static int[] getInfinityPlayerSPHP(string name) {
         // Format is "hp,sp"; the large default HP stands for a full bar that the battle code caps.
-        string[] tmp = TactilePlayerData.GetString(name + "InfinitySPHP", "9999999,0").Split(',');
+        string[] parts = TactilePlayerData.GetString(name + "InfinitySPHP", "9999999,0").Split(',');
         int[] result = new int[2];
-        result[0] = int.Parse(tmp[0]);
-        result[1] = int.Parse(tmp[1]);
+        result[0] = int.Parse(parts[0]);
+        result[1] = int.Parse(parts[1]);
         return result;
     }
     public static void setInfinityPlayerSPHP(string name, int hp, int sp) {
