@@ -71,7 +71,7 @@ public class PlayerSkillSwitch : MonoBehaviour {
     public void RefreshData(bool isCharactersUnlock = true)
     {
         //读取该类别角色的默认技能
-        int defaultSkill = (int)PlayerData.DefaultSkill(this.characters) - 1;
+        int defaultSkill = PlayerData.DefaultSkill(this.characters) - 1;
         //每个技能按钮根据数据显示
         for (int i = 0; i < 3; i++)
         {

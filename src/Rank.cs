@@ -80,7 +80,7 @@ public class Rank : MonoBehaviour {
     {
         // The template must contain the children name, level, power, rank1, rank2, rank3 and
         // rankNumber.
-        GameObject g = GameObject.Instantiate(go) as GameObject;
+        GameObject g = GameObject.Instantiate(go);
         g.SetActive(true);
         g.transform.parent = scroll;
         g.transform.localScale = Vector3.one;
