@@ -37,7 +37,6 @@ public class PlayerScrollSwitch : MonoBehaviour {
 				thisInfos = infos;
 				
 				foreach(Players player in players){
-						float depth = 1;	
 						// Heroes are matched to the scroll result by GameObject name, so names
 						// must be unique.
 						if(player.gameObject.name == infos.name){

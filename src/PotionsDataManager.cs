@@ -27,7 +27,6 @@ public class PotionsDataManager
             System.Type type = potionsData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
-                string key = entry.Key.ToString();
                 type.GetField(entry.Key.ToString()).SetValue(potionsData, entry.Value);
             }
 

@@ -305,7 +305,7 @@ public class ScrollView : MonoBehaviour
             curPlayer++;
             ScrollViewManager.OnScrollStart();
             ScrollViewManager.OnMoveRight();
-            ScrollInfos infos = showCurPlayer();
+            showCurPlayer();
         }
         // The click sound plays even when the selection does not move.
         AudioManager.OnAudioPlay("CharacterButton", 1, 2);
@@ -318,7 +318,7 @@ public class ScrollView : MonoBehaviour
             curPlayer--;
             ScrollViewManager.OnScrollStart();
             ScrollViewManager.OnMoveLeft();
-            ScrollInfos infos = showCurPlayer();
+            showCurPlayer();
         }
         AudioManager.OnAudioPlay("CharacterButton", 1, 2);
     }

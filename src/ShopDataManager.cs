@@ -52,7 +52,6 @@ public class ShopDataManager
             System.Type type = shopData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
-                string key = entry.Key.ToString();
                 type.GetField(entry.Key.ToString()).SetValue(shopData, entry.Value);
             }
 

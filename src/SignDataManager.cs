@@ -27,7 +27,6 @@ public class SignDataManager
             System.Type type = signData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
-                string key = entry.Key.ToString();
                 type.GetField(entry.Key.ToString()).SetValue(signData, entry.Value);
             }
 
