@@ -172,14 +172,6 @@ public class Settings : MonoBehaviour {
     /// 感谢按钮
     /// </summary>
     public void SupporButton() {
-        // Title and body are built but never used after the language check.
-        string title = "Tell us what you think";
-        string body = "I really like this game!";
-        if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
-        {
-            title = "标题";
-            body = "告诉我们你的想法或建议";
-        }
     }
 
     /// <summary>
