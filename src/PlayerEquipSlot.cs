@@ -37,7 +37,7 @@ public class PlayerEquipSlot : MonoBehaviour
 				//	set strengthen star
 				if (equipType == EquipType.Strengthen) {
 						// The strengthen slot is only visible from level 6 upward.
-						if (Manager.TargetLevel > 5) {
+						if (Manager.TargetLevel > GuideLevel.Level_05) {
 								transform.localScale = Vector3.one;
 						} else {
 								transform.localScale = Vector3.zero;
@@ -57,7 +57,7 @@ public class PlayerEquipSlot : MonoBehaviour
 				if (equipType == EquipType.Strengthen) {
 						// myPlayer is set only by a player switch, so this line needs a switch to
 						// have happened before a drag ends.
-						if (Manager.TargetLevel > 5 && myPlayer.player.IsUnlock ()) {
+						if (Manager.TargetLevel > GuideLevel.Level_05 && myPlayer.player.IsUnlock ()) {
 								transform.localScale = Vector3.one;
 						} else {
 								transform.localScale = Vector3.zero;
@@ -109,7 +109,7 @@ public class PlayerEquipSlot : MonoBehaviour
 
 		public void Donw ()
 		{
-				if (Manager.TargetLevel < 6) {
+				if (Manager.TargetLevel < GuideLevel.Extra_Module) {
 						return;
 				}
 
@@ -122,7 +122,7 @@ public class PlayerEquipSlot : MonoBehaviour
 
 		public void Up ()
 		{
-				if (Manager.TargetLevel < 6) {
+				if (Manager.TargetLevel < GuideLevel.Extra_Module) {
 						return;
 				}
 
@@ -141,7 +141,7 @@ public class PlayerEquipSlot : MonoBehaviour
 
 		public void Drog ()
 		{
-				if (Manager.TargetLevel < 6) {
+				if (Manager.TargetLevel < GuideLevel.Extra_Module) {
 						return;
 				}
 

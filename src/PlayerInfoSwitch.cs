@@ -85,7 +85,7 @@ public class PlayerInfoSwitch : MonoBehaviour {
 		public void StrButton(){
 				// In tutorial step 4 strength is still allowed until the level-up step is done;
 				// the other stats stay blocked for the whole step.
-				if(Manager.TargetLevel == 4 && HelpManager.HasFinishedLevelUp == 1)
+				if(Manager.TargetLevel == GuideLevel.Level_04 && HelpManager.HasFinishedLevelUp == 1)
 						return;
 			
 				AudioManager.OnAudioPlay("CharacterButton", 1, 3, false);
@@ -98,7 +98,7 @@ public class PlayerInfoSwitch : MonoBehaviour {
 		}
 		
 		public void AgiButton(){
-				if(Manager.TargetLevel == 4)
+				if(Manager.TargetLevel == GuideLevel.Level_04)
 						return;
 				
 				AudioManager.OnAudioPlay("CharacterButton", 1, 3, false);
@@ -109,7 +109,7 @@ public class PlayerInfoSwitch : MonoBehaviour {
 		}
 		
 		public void MagButton(){
-				if(Manager.TargetLevel == 4)
+				if(Manager.TargetLevel == GuideLevel.Level_04)
 						return;
 				
 				AudioManager.OnAudioPlay("CharacterButton", 1, 3, false);
@@ -120,7 +120,7 @@ public class PlayerInfoSwitch : MonoBehaviour {
 		}
 		
 		public void StaButton(){
-				if(Manager.TargetLevel == 4)
+				if(Manager.TargetLevel == GuideLevel.Level_04)
 						return;
 				
 				AudioManager.OnAudioPlay("CharacterButton", 1, 3, false);

@@ -230,7 +230,7 @@ public class PlayerSkillSwitch : MonoBehaviour {
     {
         // At target level 3, once the skill stone tip has finished, the Skill01 upgrade button
         // does nothing.
-        if (Manager.TargetLevel == 3 && HelpManager.HasFinishedSkillStoneTip())
+        if (Manager.TargetLevel == GuideLevel.Level_03 && HelpManager.HasFinishedSkillStoneTip())
         {
             return;
         }

@@ -40,7 +40,7 @@ public class PlayerToBattleTip : MonoBehaviour
         if (isOpen == true)
         {
 
-            if (Manager.TargetLevel == 5 && HelpManager.HasUnlockPlayer == 1 && HelpManager.HasPlayerToBattle == 0)
+            if (Manager.TargetLevel == GuideLevel.Level_05 && HelpManager.HasUnlockPlayer == 1 && HelpManager.HasPlayerToBattle == 0)
             {
                 hand.SetActive(true);
                 // Tweens this object, not the hand, looping from its position to the target

@@ -32,7 +32,7 @@ public class PlayerUnlockButton : MonoBehaviour {
         if (thisPlayer.player.UnlockPrice() <= PlayerData.MyCoins)
         {
             // At target level 5 only the Archer can be unlocked.
-            if (Manager.TargetLevel == 5)
+            if (Manager.TargetLevel == GuideLevel.Level_05)
             {
                 if (thisPlayer.character != Characters.Archer)
                 {

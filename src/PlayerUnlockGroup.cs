@@ -31,7 +31,7 @@ public class PlayerUnlockGroup : MonoBehaviour {
     public void CloseButton()
     {
         // Below target level 6 the dialog cannot be closed, so OK is the only way out.
-        if (Manager.TargetLevel < 6)
+        if (Manager.TargetLevel < GuideLevel.Extra_Module)
         {
             return;
         }

@@ -25,7 +25,7 @@ public class PotionTip : MonoBehaviour
         // nothing.
         if (!SlashTools.cancelTutorial)
         {
-            if (Manager.TargetLevel == 2)
+            if (Manager.TargetLevel == GuideLevel.Level_02)
             {
                 StartCoroutine(GetPlayerAndEnemy());
                 group.SetActive(true);

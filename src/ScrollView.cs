@@ -232,7 +232,7 @@ public class ScrollView : MonoBehaviour
                 titleText.text = SlashTools.AddSpace(players[i].GetComponent<CharacterLocalization>().playerName);
                 powerText.text = "战斗力:" + players[i].player.getCombatPower();
                 // The stat point hint needs unspent points and TargetLevel 3 or higher.
-                if (players[i].player.spPoints == 0 || Manager.TargetLevel < 3)
+                if (players[i].player.spPoints == 0 || Manager.TargetLevel < GuideLevel.Level_03)
                     propertyPointTips.SetActive(false);
                 else
                     propertyPointTips.SetActive(true);
@@ -276,7 +276,7 @@ public class ScrollView : MonoBehaviour
         lvText.text = "Lv " + getCurPlayer().player.lv.ToString();
 
         // Below TargetLevel 5 both arrows stay hidden, so browsing is locked.
-        if (curPlayer == players.Length - 1 || Manager.TargetLevel < 5)
+        if (curPlayer == players.Length - 1 || Manager.TargetLevel < GuideLevel.Level_05)
         {
             rightButton.SetActive(false);
         }
@@ -284,7 +284,7 @@ public class ScrollView : MonoBehaviour
         {
             rightButton.SetActive(true);
         }
-        if (curPlayer == 0 || Manager.TargetLevel < 5)
+        if (curPlayer == 0 || Manager.TargetLevel < GuideLevel.Level_05)
         {
             leftButton.SetActive(false);
         }
@@ -299,7 +299,7 @@ public class ScrollView : MonoBehaviour
         if (curPlayer < players.Length - 1)
         {
             //第二套职业未开启
-            if (curPlayer == 1 && Manager.TargetLevel == 5)
+            if (curPlayer == 1 && Manager.TargetLevel == GuideLevel.Level_05)
                 return;
             // Index changes before the events fire, so showCurPlayer reports the new hero.
             curPlayer++;
