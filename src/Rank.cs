@@ -61,10 +61,10 @@ public class Rank : MonoBehaviour {
                     {
                         Hashtable item = rank[i] as Hashtable;
                         int lv = (item["lv"]).ToInt32();
-                        string n = item["n"].ToString();
-                        int p = (item["p"]).ToInt32();
+                        string playerName = item["n"].ToString();
+                        int power = (item["p"]).ToInt32();
 
-                        addItem(lv, n, p , i);
+                        addItem(lv, playerName, power , i);
                     }
 
                     myRankText.text = "我的排名:" + myRank;

@@ -342,9 +342,9 @@ public class Settings : MonoBehaviour {
     public void XXXXXXXButtonClick(GameObject go)
     {
         // Pops the object to 110% and eases back to its original scale over 0.25s.
-        var tmp = go.transform.localScale;
+        var originalScale = go.transform.localScale;
         go.transform.localScale = Vector3.one * 1.1f;
-        HOTween.To(go.transform, 0.25f, new TweenParms().Prop("localScale", tmp).Ease(EaseType.EaseInBack));
+        HOTween.To(go.transform, 0.25f, new TweenParms().Prop("localScale", originalScale).Ease(EaseType.EaseInBack));
     }
 
     /// <summary>

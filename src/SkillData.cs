@@ -71,9 +71,9 @@ public class SkillData {
     /// <param name="_characters"></param>
     /// <param name="_skillTpye"></param>
     public void LevelUp(Characters _characters, SkillType _skillTpye) {
-        string tmp = _characters.ToString() + _skillTpye.ToString();
+        string key = _characters.ToString() + _skillTpye.ToString();
         level++;
-        TactilePlayerData.SetInt(tmp, TactilePlayerData.GetInt(tmp) + 1);
+        TactilePlayerData.SetInt(key, TactilePlayerData.GetInt(key) + 1);
     }
     /// <summary>
     /// 是不是最高级
@@ -86,8 +86,8 @@ public class SkillData {
     /// 解锁技能
     /// </summary>
     public void UnLock(Characters _characters, SkillType _skillTpye) {
-        string str = _characters.ToString() + _skillTpye.ToString()+"lock" ;
-        TactilePlayerData.SetInt(str, 1);
+        string key = _characters.ToString() + _skillTpye.ToString()+"lock" ;
+        TactilePlayerData.SetInt(key, 1);
     }
 
 }
