@@ -126,22 +126,22 @@ public class PlayerEquips : MonoBehaviour
 						MyEquip playerEquip = DataRead.getInstance ().getPlayerEquipManager ().getMyEquipByEquipType (player.character, equipType);
 
 
-						string nextStr = slotName;
+						string spineName = slotName;
 						if (equipType == EquipType.Body) {
-								nextStr = EquipType.Body.ToString ();
+								spineName = EquipType.Body.ToString ();
 						}
 
 						if (playerEquip != null) {
 								Equips node = playerEquip.getEquipData ().getEquipCube ().GetComponent<Equips> ();
-								nextStr = node.SpineName;
+								spineName = node.SpineName;
 						}
 
 						// Body is applied as a whole skin; every other type swaps one attachment
 						// on the slot named after the type.
 						if (equipType != EquipType.Body) {
-								player.ani.skeleton.SetAttachment (slotName, nextStr);
+								player.ani.skeleton.SetAttachment (slotName, spineName);
 						} else {
-								player.ani.skeleton.SetSkin (nextStr);
+								player.ani.skeleton.SetSkin (spineName);
 						}
 				}
 

@@ -14,12 +14,12 @@ public class RewardSetting : MonoBehaviour
 	
 	DailyRewardGroup rewardGroup;
 	void Awake () {
-		var textTmp = GetComponentInChildren<UnityEngine.UI.Text>();
-		if (textTmp)
+		var label = GetComponentInChildren<UnityEngine.UI.Text>();
+		if (label)
 		{
 			// The count is read from the label after dropping its first character, so "x50" gives
 			// 50; a label whose remainder is not an integer throws in Awake.
-			rewardCount = int.Parse(textTmp.text.Substring(1));
+			rewardCount = int.Parse(label.text.Substring(1));
 		}
 		rewardGroup = GetComponentInParent<DailyRewardGroup> ();
 	}
