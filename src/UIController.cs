@@ -45,7 +45,7 @@ public class UIController : MonoBehaviour
     {
         if (panel == null)
         {
-            panel = Instantiate(prefab) as GameObject;
+            panel = Instantiate(prefab);
         }
         panel.SetActive(true);
         return panel;

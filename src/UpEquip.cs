@@ -107,7 +107,7 @@ public class UpEquip : MonoBehaviour {
         int upNeedExp = oldMyEquip.upLevelNeedExp;
         expTxt.text = currentLevelExp + "/" + upNeedExp;
         // Assumes upLevelNeedExp is never zero; a zero would give an infinite or NaN fill.
-        expImage.fillAmount = (float)currentLevelExp / (float)upNeedExp;
+        expImage.fillAmount = (float)currentLevelExp / upNeedExp;
 
         upBtn.interactable = false;
         oneKeyBtn.interactable = false;
@@ -148,7 +148,7 @@ public class UpEquip : MonoBehaviour {
         int currentLevelExp = upEquip.currentLevelExp;
         int upNeedExp = upEquip.upLevelNeedExp;
         expTxt.text = currentLevelExp + "/" + upNeedExp;
-        expImage.fillAmount = (float)currentLevelExp / (float)upNeedExp;
+        expImage.fillAmount = (float)currentLevelExp / upNeedExp;
 
         // Physical damage wins; magic damage is shown only when physical is zero.
         if (curProperty.danmage.x > 0) {
