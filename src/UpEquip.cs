@@ -289,7 +289,7 @@ public class UpEquip : MonoBehaviour {
             if (DataRead.getInstance().getUpEquipDataManager().isEmpty(i)) {
                 string oneEquipId = getOneEquip();
                 if (oneEquipId != MySettings.emptyGridName) {
-                    int count = DataRead.getInstance().getBackpackManager().takeOut(oneEquipId, 1);
+                    DataRead.getInstance().getBackpackManager().takeOut(oneEquipId, 1);
                     DataRead.getInstance().getUpEquipDataManager().setUpSoltsValue(i, oneEquipId);
                     upSlots[i].upSlot();
                 } else {
@@ -324,7 +324,7 @@ public class UpEquip : MonoBehaviour {
                     // current pick is not a Strengthen item.
                     if(convertExp==-1) {
                         convertExp = myEquip.convertExp;
-                        isStrengthen = !(myEquip.getEquipData().getEquips().equipType == EquipType.Strengthen);
+                        isStrengthen = !(equips.equipType == EquipType.Strengthen);
                         resultEquipId = myEquip.Id;
                     } else if(equips.equipType==EquipType.Strengthen) {
                         if (isStrengthen) {
