@@ -213,7 +213,7 @@ public class UpEquip : MonoBehaviour {
                 List<string> upIds = new List<string>();
                 // Slots are emptied as they are read, so the equipment is consumed even before the
                 // animation ends.
-                for (int i = 0; i < 4; i++) {
+                for (int i = 0; i < UpEquipDataManager.upSlotsCount; i++) {
                     if (!DataRead.getInstance().getUpEquipDataManager().isEmpty(i)) {
                         string id = DataRead.getInstance().getUpEquipDataManager().getUpSoltsValue(i);
                         DataRead.getInstance().getUpEquipDataManager().clearSoltValue(i);
@@ -285,7 +285,7 @@ public class UpEquip : MonoBehaviour {
     public void OneKeyPutIn() {
         // Fills only empty slots and stops at the first one for which the backpack has nothing to
         // give.
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < UpEquipDataManager.upSlotsCount; i++) {
             if (DataRead.getInstance().getUpEquipDataManager().isEmpty(i)) {
                 string oneEquipId = getOneEquip();
                 if (oneEquipId != MySettings.emptyGridName) {
