@@ -217,8 +217,8 @@ public class UpEquip : MonoBehaviour {
                     if (!DataRead.getInstance().getUpEquipDataManager().isEmpty(i)) {
                         string id = DataRead.getInstance().getUpEquipDataManager().getUpSoltsValue(i);
                         DataRead.getInstance().getUpEquipDataManager().clearSoltValue(i);
-                        MyEquip resultEquip = DataRead.getInstance().getEquipDataManager().getMyEquip(id);
-                        GameObject slotObject = getImageObj(resultEquip.equipModel);
+                        MyEquip slotEquip = DataRead.getInstance().getEquipDataManager().getMyEquip(id);
+                        GameObject slotObject = getImageObj(slotEquip.equipModel);
                         moveObjs.Add(slotObject);
                         slotObject.transform.position = upSlots[i].gameObject.transform.position;
                         // Every flying icon calls moveOver when it lands; the first call destroys
@@ -313,29 +313,29 @@ public class UpEquip : MonoBehaviour {
         if (count > 0) {
             int convertExp = -1;
             string resultEquipId = MySettings.emptyGridName;
-            bool isStrengthen = true;
+            bool isNormalPick = true;
             EquipDataManager equipDataManager = DataRead.getInstance().getEquipDataManager();
             for (int i = 0; i < count; i++) {
                 Backpack backInfo = backs[i];
                 if (backInfo.itemType == ItemType.Equip) {
                     MyEquip myEquip = equipDataManager.getMyEquip(backInfo.key);
                     Equips equips = myEquip.getEquipData().getEquips();
-                    // The first equipment found seeds the choice; isStrengthen is true while the
+                    // The first equipment found seeds the choice; isNormalPick is true while the
                     // current pick is not a Strengthen item.
                     if(convertExp==-1) {
                         convertExp = myEquip.convertExp;
-                        isStrengthen = !(equips.equipType == EquipType.Strengthen);
+                        isNormalPick = !(equips.equipType == EquipType.Strengthen);
                         resultEquipId = myEquip.Id;
                     } else if(equips.equipType==EquipType.Strengthen) {
-                        if (isStrengthen) {
-                            isStrengthen = false;
+                        if (isNormalPick) {
+                            isNormalPick = false;
                             resultEquipId = myEquip.Id;
                             convertExp = myEquip.convertExp;
                         } else if (myEquip.convertExp < convertExp) {
                             resultEquipId = myEquip.Id;
                             convertExp = myEquip.convertExp;
                         }
-                    } else if (isStrengthen) {
+                    } else if (isNormalPick) {
                         if (myEquip.convertExp < convertExp) {
                             resultEquipId = myEquip.Id;
                             convertExp = myEquip.convertExp;
