@@ -12,7 +12,7 @@ public class SkillStoneTip : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-        if (Manager.TargetLevel== 3 && !SlashTools.cancelTutorial)
+        if (Manager.TargetLevel== GuideLevel.Level_03 && !SlashTools.cancelTutorial)
         {
             // A finished skill stone tip skips straight to pointing at the map.
             if (HelpManager.HasFinishedSkillStoneTip() == false)
@@ -28,7 +28,7 @@ public class SkillStoneTip : MonoBehaviour
         {
             gameObject.SetActive(false);
             // On earlier tutorial levels shop, pet, sign and gift are hidden here.
-            if (Manager.TargetLevel <= 3 && !SlashTools.cancelTutorial)
+            if (Manager.TargetLevel <= GuideLevel.Level_03 && !SlashTools.cancelTutorial)
             {
                 TipTargetManager targetManager = TipTargetManager.getTipTargetManager("UICamera");
                 if (targetManager != null)

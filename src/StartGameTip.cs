@@ -19,7 +19,7 @@ public class StartGameTip : MonoBehaviour {
         if (type == MouseType.mouseUp)
         {
             // Only the first four levels, and only while the tutorial is running.
-            if (Manager.TargetLevel <= 4 && !SlashTools.cancelTutorial)
+            if (Manager.TargetLevel <= GuideLevel.Level_04 && !SlashTools.cancelTutorial)
                 SearchTarget();
         }
     }

@@ -44,7 +44,7 @@ public class TipTargetManager : MonoBehaviour
         }
         
 
-        if (tagName == "BattleUiCamera" || tagName == "PlayerInfoCamera" || (tagName == "UICamera"&& Manager.TargetLevel >= 6))
+        if (tagName == "BattleUiCamera" || tagName == "PlayerInfoCamera" || (tagName == "UICamera"&& Manager.TargetLevel >= GuideLevel.Extra_Module))
         {
             // Throws if nothing carries the GuideBackGround tag. Scale zero hides the mask without
             // deactivating it.

@@ -52,11 +52,11 @@ public class UiManager : MonoBehaviour {
 		}
 
 		// Auto-fight is hidden on the first two levels, even when it was saved as on.
-		if (Manager.TargetLevel < 3) {
+		if (Manager.TargetLevel < GuideLevel.Level_03) {
 			autoFightBtn.SetActive(false);
 			cancleAutoFightBtn.SetActive(false);
 		}
-		if (Manager.TargetLevel == 1) {
+		if (Manager.TargetLevel == GuideLevel.Level_01) {
 			potionButton.SetActive(false);
 		}
 	}
@@ -146,7 +146,7 @@ public class UiManager : MonoBehaviour {
 
 	public void Pause () {
 		// Pause is not available before level 6.
-		if (Manager.TargetLevel < 6) {
+		if (Manager.TargetLevel < GuideLevel.Extra_Module) {
 			return;
 		}
 		Time.timeScale = 0;

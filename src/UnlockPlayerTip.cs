@@ -12,7 +12,7 @@ public class UnlockPlayerTip : MonoBehaviour {
     Vector3 cofirmOldPos;
 	// Use this for initialization
 	void Start () {
-        if (Manager.TargetLevel == 5 && !SlashTools.cancelTutorial)
+        if (Manager.TargetLevel == GuideLevel.Level_05 && !SlashTools.cancelTutorial)
         {
             // One-time 2000-coin grant, saved with a flag so the character can be unlocked; it is
             // not repeated.
@@ -36,7 +36,7 @@ public class UnlockPlayerTip : MonoBehaviour {
         else
         {
             gameObject.SetActive(false);
-            if (Manager.TargetLevel <= 5 && !SlashTools.cancelTutorial)
+            if (Manager.TargetLevel <= GuideLevel.Level_05 && !SlashTools.cancelTutorial)
             {
                 TipTargetManager targetManager = TipTargetManager.getTipTargetManager("UICamera");
                 if (targetManager != null)

@@ -268,7 +268,7 @@ public class VictroyGroup : MonoBehaviour {
 					int index = -1;
 					// On the step from level 5 to 6, the first reward equipment listing career "2"
 					// is preferred over a random pick.
-					if (Manager.TargetLevel == 6 && oldTargetLevel == 5) {
+					if (Manager.TargetLevel == GuideLevel.Extra_Module && oldTargetLevel == GuideLevel.Level_05) {
 						int num = keys.Count;
 						for (int j = 0; j < num; j++) {
 							EquipData edata = keys[j];
