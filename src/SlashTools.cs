@@ -116,8 +116,7 @@ public static class SlashTools
         // Seconds since the Unix epoch are converted to local time, for example 0 gives midnight 1
         // Jan 1970 UTC in local time.
         DateTime dtDateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        dtDateTime = dtDateTime.AddSeconds(unixTimeStamp).ToLocalTime();
-        return dtDateTime;
+        return dtDateTime.AddSeconds(unixTimeStamp).ToLocalTime();
     }
 
     public static long GetGMTInMS(DateTime dateTime)

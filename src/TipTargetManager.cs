@@ -65,8 +65,7 @@ public class TipTargetManager : MonoBehaviour
         // Only a translation: the offset from this camera is kept around the other one. Example:
         // target (3,1,0), this camera (0,0,-10), other camera (100,0,-10) gives (103,1,0). Assumes
         // matching scale and rotation.
-        Vector3 camera2NewPos = camera2Pos + thisPos - thisCameraPos;
-        return camera2NewPos;
+        return camera2Pos + thisPos - thisCameraPos;
     }
 
     /// <summary>
