@@ -264,14 +264,14 @@ public class VictroyGroup : MonoBehaviour {
 
 				if (i == 2) {
 					item.itemType = ItemType.Equip;
-					List<EquipData> keys = Manager.levelInfo.reward;
+					List<EquipData> rewardEquips = Manager.levelInfo.reward;
 					int index = -1;
 					// On the step from level 5 to 6, the first reward equipment listing career "2"
 					// is preferred over a random pick.
 					if (Manager.TargetLevel == GuideLevel.Extra_Module && oldTargetLevel == GuideLevel.Level_05) {
-						int num = keys.Count;
-						for (int j = 0; j < num; j++) {
-							EquipData edata = keys[j];
+						int rewardCount = rewardEquips.Count;
+						for (int j = 0; j < rewardCount; j++) {
+							EquipData edata = rewardEquips[j];
 							foreach (string c in edata.careers) {
 								if (System.Convert.ToInt32(c) == 2) {
 									index = j;
@@ -284,11 +284,11 @@ public class VictroyGroup : MonoBehaviour {
 						}
 					}
 					if (index == -1) {
-						index = Random.Range(0,keys.Count);
+						index = Random.Range(0,rewardEquips.Count);
 					}
 
 						
-					EquipData equipData = keys[index];
+					EquipData equipData = rewardEquips[index];
 					item.itemId = equipData.id;
 					item.num = 1;
 				}else if (i == 1) {
@@ -309,8 +309,8 @@ public class VictroyGroup : MonoBehaviour {
 				}
 			}else {
 				item.itemType = ItemType.Equip;
-				List<EquipData> keys = Manager.levelInfo.reward;
-				EquipData equipData = keys[0];
+				List<EquipData> rewardEquips = Manager.levelInfo.reward;
+				EquipData equipData = rewardEquips[0];
 				item.itemId = equipData.id;
 				if (i == 1) {
 					item.num = 8;
