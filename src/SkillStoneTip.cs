@@ -194,9 +194,9 @@ public class SkillStoneTip : MonoBehaviour
         // Collider2D is assumed on every tagged player; one without it throws here.
         if (playerObjs.Length != 0)
         {
-            foreach (GameObject obj in playerObjs)
+            foreach (GameObject playerObj in playerObjs)
             {
-                obj.GetComponent<Collider2D>().enabled = false;
+                playerObj.GetComponent<Collider2D>().enabled = false;
             }
         }
     }

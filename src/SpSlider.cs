@@ -17,8 +17,8 @@ public class SpSlider : MonoBehaviour {
     private void Awake()
     {
         // The glow is created per instance from Resources and starts hidden.
-        GameObject go = Resources.Load<GameObject>("FX/SkillGlowEffect");
-        glowEffect = GameObject.Instantiate(go);
+        GameObject glowPrefab = Resources.Load<GameObject>("FX/SkillGlowEffect");
+        glowEffect = GameObject.Instantiate(glowPrefab);
         glowEffect.transform.SetParent(this.transform);
         glowEffect.transform.position = this.transform.position;
         glowEffect.transform.localScale = Vector3.one;

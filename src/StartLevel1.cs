@@ -28,13 +28,13 @@ public class StartLevel1 : MonoBehaviour {
     {
         targetManager = TipTargetManager.getTipTargetManager("LevelCamera");
         thisCamera = GetComponentInParent<Camera>();
-        GameObject obj = targetManager.getGameObjByTag("level" + Manager.TargetLevel);
-        if (obj != null)
+        GameObject levelTarget = targetManager.getGameObjByTag("level" + Manager.TargetLevel);
+        if (levelTarget != null)
         {
             gameObject.GetComponent<Image>().enabled = true;
             // Moves from the level camera's space into this camera's space by the camera offset;
             // see thisCameraToOtherCameraPosition.
-            transform.position = targetManager.thisCameraToOtherCameraPosition(obj.transform.position, thisCamera);
+            transform.position = targetManager.thisCameraToOtherCameraPosition(levelTarget.transform.position, thisCamera);
             transform.localPosition += new Vector3(5f, 120f, 0);
             // Yoyo bobs the hand 0.5 down and 1 back and returns, once per second each way.
             HOTween.To(transform, 1, new TweenParms().Prop("position", transform.position - new Vector3(0, 0.5f, 1)).Loops(-1, LoopType.Yoyo));

@@ -76,8 +76,8 @@ public class TipTargetManager : MonoBehaviour
     /// <returns></returns>
     public Vector3 objToOtherCameraPosition(string targetTagName , Camera otherCamera)
     {
-        GameObject obj = getGameObjByTag(targetTagName);
-        return thisCameraToOtherCameraPosition(obj.transform.position, otherCamera);
+        GameObject target = getGameObjByTag(targetTagName);
+        return thisCameraToOtherCameraPosition(target.transform.position, otherCamera);
     }
 
     /// <summary>

@@ -142,7 +142,7 @@ public class UnlockPlayerTip : MonoBehaviour {
         // Saves the OK button position before the confirm step; the finished handler restores it.
         cofirmOldPos = confirmButtonOkButton.transform.localPosition;
         // Reads the close button's position, which nothing here uses after.
-        Vector3 confirmOkPos = targetManager.getGameObjByTag("confirmClose").transform.localPosition;
+        Vector3 confirmClosePos = targetManager.getGameObjByTag("confirmClose").transform.localPosition;
         hand1.SetActive(true);
         targetManager.objToTargetPostion(hand1, "confirmOk");
         hand1.transform.eulerAngles = new Vector3(0, 0, -90);
