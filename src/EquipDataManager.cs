@@ -134,7 +134,6 @@ public class EquipDataManager{
 		MyEquip resEquip = new MyEquip();
 		// A new GUID gives each owned piece a unique storage key.
 		resEquip.Id = Guid.NewGuid().ToString();
-		getEquipDataByModel (modelName);
 		resEquip.upExp = 0;
 		resEquip.equipModel = modelName;
 		_myEquipDic [resEquip.Id] = resEquip;

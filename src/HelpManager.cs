@@ -17,7 +17,7 @@ public static class HelpManager{
 	/// <returns><c>true</c> if this instance has finished auto attack tip; otherwise, <c>false</c>.</returns>
 	public static bool HasFinishedAutoAttackTip(){
 		// Any non-zero saved value counts as finished.
-		return (TactilePlayerData.GetInt("HasFinishedAutoAttackTip")==0)?false:true;
+		return TactilePlayerData.GetInt("HasFinishedAutoAttackTip")!=0;
 	}
 	/// <summary>
 	/// 完成自动攻击指引
@@ -30,7 +30,7 @@ public static class HelpManager{
 	/// </summary>
 	/// <returns><c>true</c> if this instance has finished skill stone tip; otherwise, <c>false</c>.</returns>
 	public static bool HasFinishedSkillStoneTip(){
-		return (TactilePlayerData.GetInt("HasFinishedSkillStoneTip")==0)?false:true;
+		return TactilePlayerData.GetInt("HasFinishedSkillStoneTip")!=0;
 	}
 	/// <summary>
 	/// 完成技能石指引

@@ -23,8 +23,7 @@ public class PayKeyDataManager
             System.Type type = payKeyData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
-                string key = entry.Key.ToString();
-                type.GetField(key).SetValue(payKeyData, entry.Value);
+                type.GetField(entry.Key.ToString()).SetValue(payKeyData, entry.Value);
             }
 
             _payKeyDic[payKeyData.payId] = payKeyData;

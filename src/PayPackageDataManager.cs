@@ -27,8 +27,7 @@ public class PayPackageDataManager
             System.Type type = payPackageData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)
             {
-                string key = entry.Key.ToString();
-                type.GetField(key).SetValue(payPackageData, entry.Value);
+                type.GetField(entry.Key.ToString()).SetValue(payPackageData, entry.Value);
             }
 
             // Groups rows under a "packId_index" key, for example "3_1".

@@ -120,7 +120,7 @@ public class Pets : MonoBehaviour
     public bool IsCrit()
     {
         // About a 10% crit chance.
-        return Random.Range(0f, 100f) <= 10f ? true : false;
+        return Random.Range(0f, 100f) <= 10f;
     }
 
 

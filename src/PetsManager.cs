@@ -233,7 +233,7 @@ public class PetsManager : MonoBehaviour
     /// </summary>
     public static bool GetFreePet()
     {
-        return TactilePlayerData.GetInt("GetFreePet") == 0 ? false : true;
+        return TactilePlayerData.GetInt("GetFreePet") != 0;
     }
 
     public static void SetGetFreePet()
@@ -244,7 +244,7 @@ public class PetsManager : MonoBehaviour
 
     public static bool HasFinishedPetTip()
     {
-        return TactilePlayerData.GetInt("PetTip") == 0 ? false : true;
+        return TactilePlayerData.GetInt("PetTip") != 0;
     }
 
     public static void FinishedPetTip()
