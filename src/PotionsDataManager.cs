@@ -21,8 +21,8 @@ public class PotionsDataManager
         _potionsList = new System.Collections.Generic.List<int>();
         foreach (System.Collections.DictionaryEntry de in data)
         {
-            object row = de.Value;
-            System.Collections.Hashtable ht = ObjectConvertor<object>.Object2Hashtable(row);
+            object obj = de.Value;
+            System.Collections.Hashtable ht = ObjectConvertor<object>.Object2Hashtable(obj);
             PotionsData potionsData = new PotionsData();
             System.Type type = potionsData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)

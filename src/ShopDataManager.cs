@@ -46,8 +46,8 @@ public class ShopDataManager
         // list is sorted by id after loading.
         foreach (System.Collections.DictionaryEntry de in data)
         {
-            object row = de.Value;
-            System.Collections.Hashtable ht = ObjectConvertor<object>.Object2Hashtable(row);
+            object obj = de.Value;
+            System.Collections.Hashtable ht = ObjectConvertor<object>.Object2Hashtable(obj);
             ShopData shopData = new ShopData();
             System.Type type = shopData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)

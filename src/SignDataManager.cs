@@ -21,8 +21,8 @@ public class SignDataManager
         _dayIndexMap = new System.Collections.Generic.Dictionary<int, SignData>();
         foreach (System.Collections.DictionaryEntry de in data)
         {
-            object row = de.Value;
-            System.Collections.Hashtable ht = ObjectConvertor<object>.Object2Hashtable(row);
+            object obj = de.Value;
+            System.Collections.Hashtable ht = ObjectConvertor<object>.Object2Hashtable(obj);
             SignData signData = new SignData();
             System.Type type = signData.GetType();
             foreach (System.Collections.DictionaryEntry entry in ht)
